@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace EventLog
 {
-    public class Logs
+    public static class Logs
     {
         /// <summary>
         /// When false, every write method returns at once and nothing reaches the event log.
@@ -67,7 +67,7 @@ namespace EventLog
         /// </summary>
         /// <param name="exception">Исключение</param>
         /// <param name="message">Доп сообщение</param>
-        public static void WriteErrorIntoLog(Exception exception, string message)
+        public static void WriteErrorIntoLog(this Exception exception, string message)
         {
             if (!AllowWriting)
                 return;

@@ -53,9 +53,9 @@ namespace ModbusRtuDriver
         /// <param name="val">Байт, который нужно преобразовать в строку байт.</param>
         public static string GetString(this byte val, EncodingType encoding)
         {
-            if (encoding == EncodingType.Dec)
+            if (encoding == EncodingType.Dec || encoding == EncodingType.Ascii)
             {
-                // Dec writes the byte as one ASCII character, not as decimal digits.
+                // Dec and Ascii write the byte as one ASCII character, not as decimal digits.
                 // Encoding.ASCII turns values above 127 into '?'.
                 return Encoding.ASCII.GetString(new[] { val });
             }
@@ -156,7 +156,7 @@ namespace ModbusRtuDriver
         /// <param name="bytes">Список байтов.</param>
         /// <param name="separator">Разделитель.</param>
         /// <returns>Строка байтов, записанных в соответствии с выбранным форматом.</returns>
-        public static string ConvertBytesIntoString(this byte[] bytes, string separator, EncodingType encoding)
+        public static string ConvertBytesIntoString(this byte[] bytes, string separator = " ", EncodingType encoding = EncodingType.Hex)
         {
             var valBeginStreamStrSB = new StringBuilder();
             for (int i = 0; i < bytes.Length; i++)
@@ -174,15 +174,11 @@ namespace ModbusRtuDriver
         /// </summary>
         public static byte GetLastByte(this sbyte valSbyte)
         {
-            // For negative values "X" gives the two-digit two's complement form: -1 becomes "FF",
-            // which is 255.
-            string strHex = valSbyte.ToString("X");
-            if (!(strHex.Length < 2))
-            {
-                string lastTwoBytes = strHex.Substring(strHex.Length - 2, 2);
-                return Convert.ToByte(lastTwoBytes, 16);
-            }
-            else return 0;
+            // For negative values "X2" gives the two-digit two's complement form: -1 becomes "FF",
+            // which is 255; small values are padded: 5 becomes "05".
+            string strHex = valSbyte.ToString("X2");
+            string lastTwoBytes = strHex.Substring(strHex.Length - 2, 2);
+            return Convert.ToByte(lastTwoBytes, 16);
         }
 
         /// <summary>
@@ -190,14 +186,11 @@ namespace ModbusRtuDriver
         /// </summary>
         public static ushort GetLastRegister(this short valShort)
         {
-            // For negative values "X" gives four hex digits: -2 becomes "FFFE", which is 65534.
-            string strHex = valShort.ToString("X");
-            if (!(strHex.Length < 4))
-            {
-                string lastFourBytes = strHex.Substring(strHex.Length - 4, 4);
-                return Convert.ToUInt16(lastFourBytes, 16);
-            }
-            else return 0;
+            // For negative values "X4" gives four hex digits: -2 becomes "FFFE", which is 65534;
+            // small values are padded: 100 becomes "0064".
+            string strHex = valShort.ToString("X4");
+            string lastFourBytes = strHex.Substring(strHex.Length - 4, 4);
+            return Convert.ToUInt16(lastFourBytes, 16);
         }
 
         /// <summary>

@@ -87,7 +87,7 @@ namespace ModbusRtuDriver
         /// <summary>
         /// Массив байтов всей команды, включая CRC, записанный в строку
         /// </summary>
-        public string GetMessageString(EncodingType encoding, string separator)
+        public string GetMessageString(EncodingType encoding = EncodingType.Hex, string separator = " ")
         {
             var bytes = GetMessageBytes();
             return bytes.ConvertBytesIntoString(separator, encoding);

@@ -97,9 +97,9 @@ namespace ModbusRtuDriver.CommandTypes
                 if (index < QuantityOfRegisters)
                 {
                     // Register data starts after the three header bytes, so index 1 starts at byte
-                    // 5.
+                    // 5. Registers arrive high byte first: bytes 12 34 give 0x1234.
                     int leftByte = 3 + index * 2;
-                    return BitConverter.ToUInt16(answer.ToArray(), leftByte);
+                    return (ushort)((answer[leftByte] << 8) | answer[leftByte + 1]);
                 }
                 else return null;
             }

@@ -70,7 +70,8 @@ namespace ModbusRtuDriver.CommandTypes
 
             commandBodyList.Add(StartingAddress.GetHiByte());  // левый байт адреса первого флага
             commandBodyList.Add(StartingAddress.GetLoByte());  // правый байт адреса первого флага
-            commandBodyList.Add((byte)QuantityOfCoils);  // количество флагов для записи
+            commandBodyList.Add(QuantityOfCoils.GetHiByte());  // количество флагов для записи левого байта
+            commandBodyList.Add(QuantityOfCoils.GetLoByte());  // количество флагов для записи правого байта
             // This uses the same count / 8 + 1 as GetBytesForModbusCommand, so the byte count
             // always equals the number of data bytes that follow. For example, 10 coils give 2.
             commandBodyList.Add((byte)(QuantityOfCoils / 8 + 1));  // Byte count
