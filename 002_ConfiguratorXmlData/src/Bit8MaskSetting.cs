@@ -79,8 +79,7 @@ namespace ConfiguratorXmlData
             Bit8MaskSetting settingCopy = new Bit8MaskSetting(this.Id, this.ModbusAddress, this.Name, this.Description, this.AccessLevel);
 
             settingCopy.DefaultValue = this.DefaultValue;
-            // GroupId is taken from this.Id, not from this.GroupId.
-            settingCopy.GroupId = this.Id;
+            settingCopy.GroupId = this.GroupId;
             settingCopy.DeviceId = this.DeviceId;
             settingCopy.UpdateInterval = this.UpdateInterval;
             settingCopy.WriteManuallyOnly = this.WriteManuallyOnly;

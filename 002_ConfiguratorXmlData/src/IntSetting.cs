@@ -1,6 +1,7 @@
 namespace ConfiguratorXmlData
 {
     #region using ...
+    using System;
     using System.Windows;
     #endregion
 
@@ -64,5 +65,23 @@ namespace ConfiguratorXmlData
         /// Количество байт, необходимое для хранения настройки
         /// </summary>
         public abstract int BytesAmount { get; }
+
+        /// <summary>
+        /// Значение в формате отображения
+        /// </summary>
+        protected string GetFormattedValue(object value)
+        {
+            if (ValueDisplayFormat == ValueDisplayFormat.Dec)
+                return value.ToString();
+
+            // Hex and Bin show the bit pattern BytesAmount bytes wide, so a signed -2 in one byte
+            // gives 0xFE and 0b11111110.
+            ulong bits = _signed ? unchecked((ulong)Convert.ToInt64(value)) : Convert.ToUInt64(value);
+
+            if (ValueDisplayFormat == ValueDisplayFormat.Hex)
+                return bits.ToString("X16").Substring(16 - 2 * BytesAmount).Insert(0, "0x");
+
+            return UlongToBinaryStringConverter.Convert(bits).Substring(64 - 8 * BytesAmount).Insert(0, "0b");
+        }
     }
 }

@@ -359,14 +359,14 @@ namespace ConfiguratorXmlData
                                             setting.Description, setting.AccessLevel) { GroupId = setting.GroupId, DeviceId = setting.DeviceId, UpdateInterval = setting.UpdateInterval, WriteManuallyOnly = setting.WriteManuallyOnly };
       if (setting.GetType().BaseType == typeof(IntSetting))
       {
-        s.ValueDisplayFormat = (setting as IntSetting).ValueDisplayFormat;
+        s.GetValueDisplayFormat(setting as IntSetting);
       }
 
       try
       {
-        // The default is read from the source's current value text. Only integer text parses, so
-        // "1.5" or a null current value ends in the catch and gives 0.
-        s.DefaultValue = BigInteger.Parse(setting.CurrentValue.ToString());
+        // The default is read from the source's default value text. Only integer text parses, so
+        // "1.5" or a null default value ends in the catch and gives 0.
+        s.DefaultValue = BigInteger.Parse(setting.DefaultValue.ToString());
       }
       catch (Exception e)
       {
@@ -383,7 +383,7 @@ namespace ConfiguratorXmlData
                                             setting.Description, setting.AccessLevel) { GroupId = setting.GroupId, DeviceId = setting.DeviceId, UpdateInterval = setting.UpdateInterval, WriteManuallyOnly = setting.WriteManuallyOnly };
       if (setting.GetType().BaseType == typeof(IntSetting))
       {
-        s.ValueDisplayFormat = (setting as IntSetting).ValueDisplayFormat;
+        s.GetValueDisplayFormat(setting as IntSetting);
       }
 
       try
@@ -405,7 +405,7 @@ namespace ConfiguratorXmlData
                                             setting.Description, setting.AccessLevel) { GroupId = setting.GroupId, DeviceId = setting.DeviceId, UpdateInterval = setting.UpdateInterval, WriteManuallyOnly = setting.WriteManuallyOnly };
       if (setting.GetType().BaseType == typeof(IntSetting))
       {
-        s.ValueDisplayFormat = (setting as IntSetting).ValueDisplayFormat;
+        s.GetValueDisplayFormat(setting as IntSetting);
       }
 
       try

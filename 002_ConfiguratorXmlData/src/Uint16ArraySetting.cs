@@ -170,7 +170,7 @@ namespace ConfiguratorXmlData
                 this.AccessLevel);
 
             settingCopy.DefaultValue = this.DefaultValue;
-            settingCopy.GroupId = this.Id;
+            settingCopy.GroupId = this.GroupId;
             settingCopy.DeviceId = this.DeviceId;
             settingCopy.UpdateInterval = this.UpdateInterval;
             // Length is copied so the array size matches; the values themselves are not copied.
@@ -244,8 +244,8 @@ namespace ConfiguratorXmlData
         /// </summary>
         public override int BytesAmount
         {
-            // Returns the element count, not twice it, even though each element is two bytes.
-            get { return Length; }
+            // Each element is two bytes.
+            get { return 2 * Length; }
         }
     }
 }

@@ -169,7 +169,7 @@ namespace ConfiguratorXmlData
             Uint8ArraySetting settingCopy = new Uint8ArraySetting(this.Id, this.ModbusAddress, this.Name, this.Description, this.AccessLevel);
 
             settingCopy.DefaultValue = this.DefaultValue;
-            settingCopy.GroupId = this.Id;
+            settingCopy.GroupId = this.GroupId;
             settingCopy.DeviceId = this.DeviceId;
             settingCopy.UpdateInterval = this.UpdateInterval;
             // Length is copied so the copy has an array of the same size; its elements start at

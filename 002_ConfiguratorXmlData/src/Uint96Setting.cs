@@ -71,8 +71,7 @@ namespace ConfiguratorXmlData
 
             // Only the default value and the configuration are copied; the current value is not.
             settingCopy.DefaultValue = this.DefaultValue;
-            // GroupId is taken from this.Id, not from this.GroupId.
-            settingCopy.GroupId = this.Id;
+            settingCopy.GroupId = this.GroupId;
             settingCopy.DeviceId = this.DeviceId;
             settingCopy.UpdateInterval = this.UpdateInterval;
 
@@ -122,8 +121,8 @@ namespace ConfiguratorXmlData
         /// </summary>
         public override int BytesAmount
         {
-            // This returns 96, the bit width, though a 96-bit value occupies 12 bytes.
-            get { return 96; }
+            // A 96-bit value occupies 12 bytes.
+            get { return 12; }
         }
     }
 }

@@ -1,0 +1,63 @@
+namespace ConfiguratorXmlData
+{
+    /// <summary>
+    /// Setting for an unsigned 32-bit value occupying four bytes of the device map.
+    /// </summary>
+    public class Uint32Setting : IntSetting
+    {
+        #region -- Public methods --
+
+        public Uint32Setting(int id, ushort modbusAddress, string name, string description,
+            SettingAccessLevel accessLevel)
+            : base(id, modbusAddress, name, description, accessLevel, SettingValueType.Uint32Type)
+        {
+            _signed = false;
+        }
+
+        public uint CurrentValue
+        {
+            get { return GetUInt32Value(_currentValue); }
+        }
+
+        public uint DefaultValue
+        {
+            get { return GetUInt32Value(_defaultValue); }
+            set { _defaultValue = value; }
+        }
+
+        public override string StringDefaultValue
+        {
+            get { return DefaultValue.ToString(); }
+        }
+
+        public override string StringCurrentValue
+        {
+            get { return _currentValue == null ? "" : GetFormattedValue(CurrentValue); }
+        }
+
+        /// <summary>
+        /// The copy carries the default value and configuration but not the current or real value.
+        /// </summary>
+        public override Setting Copy()
+        {
+            return new Uint32Setting(Id, ModbusAddress, Name, Description, AccessLevel)
+            {
+                DefaultValue = DefaultValue,
+                GroupId = GroupId,
+                DeviceId = DeviceId,
+                UpdateInterval = UpdateInterval,
+                WriteManuallyOnly = WriteManuallyOnly,
+                ShowChart = ShowChart,
+                MinValue = MinValue,
+                MaxValue = MaxValue,
+            };
+        }
+
+        public override int BytesAmount
+        {
+            get { return 4; }
+        }
+
+        #endregion
+    }
+}
