@@ -30,6 +30,8 @@ namespace ConfiguratorXmlData
         public StringSetting(int id, ushort modbusAddress, string name, string description, SettingAccessLevel accessLevel)
             : base(id, modbusAddress, name, description, accessLevel, SettingValueType.StringType)
         {
+            // The same default length SettingTypesConverter gives a string setting.
+            MaxLength = 32;
         }
 
         /// <summary>
