@@ -33,7 +33,7 @@ namespace SettingsValuesExchange
         /// before hex, but AddMessageIntoComLog receives hex before ascii, so keep that mapping
         /// when passing the parts on.
         /// </summary>
-        public ComLogArguments(LogEntryType comOperationType, string asciiBytes, string hexBytes, string info, bool isError)
+        public ComLogArguments(LogEntryType comOperationType, string asciiBytes, string hexBytes, string info, bool isError = false)
         {
             OperationType = comOperationType;
             AsciiBytes = asciiBytes;

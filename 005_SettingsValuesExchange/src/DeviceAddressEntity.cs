@@ -53,7 +53,7 @@ namespace SettingsValuesExchange
             // so the finally block does not run and _deviceAddress stays null.
             if (!_com.IsOpen && !TryOpenComPort())
             {
-                _worker.ReportProgress((int)ReportPorgressBackGroundWork.WritingLogMessageIntoComEntityLog,
+                _worker.ReportProgress((int)WorkerReportID.LogComExchange,
                     new ComLogArguments(LogEntryType.Message,"","","Не удалось прочитать значение флага защиты регистров",true));
                 return;
             }
@@ -69,7 +69,7 @@ namespace SettingsValuesExchange
                     _com.Write(readbytes, 0, readbytes.Length);
 
 
-                    _worker.ReportProgress((int)ReportPorgressBackGroundWork.WritingLogMessageIntoComEntityLog,
+                    _worker.ReportProgress((int)WorkerReportID.LogComExchange,
                         new ComLogArguments(LogEntryType.WriteIntoCom, readCoilstCommand.GetMessageString(EncodingType.Hex,""),
                                             readCoilstCommand.GetMessageString(),
                                             "Запрос на чтение адреса устройства \"" + _deviceName+"\"", false));
@@ -96,7 +96,7 @@ namespace SettingsValuesExchange
                                 var devAddress = (ushort)readCoilstCommand.GetValue(readingBytes, 0);
                                 byte loByte = devAddress.GetLoByte();
 
-                                _worker.ReportProgress((int)ReportPorgressBackGroundWork.WritingLogMessageIntoComEntityLog,
+                                _worker.ReportProgress((int)WorkerReportID.LogComExchange,
                                      new ComLogArguments(LogEntryType.ReadFromCom,
                                                          readingBytes.ConvertBytesIntoString("", EncodingType.Hex), readingBytes.ConvertBytesIntoString(" ", EncodingType.Ascii),
                                                          "Чтение адреса устройства успешно: " + loByte , false));
@@ -110,7 +110,7 @@ namespace SettingsValuesExchange
                                 _com.DiscardInBuffer();
                                 _com.DiscardOutBuffer();
 
-                                _worker.ReportProgress((int)ReportPorgressBackGroundWork.WritingLogMessageIntoComEntityLog,
+                                _worker.ReportProgress((int)WorkerReportID.LogComExchange,
                                      new ComLogArguments(LogEntryType.ReadFromCom,
                                                          readingBytes.ConvertBytesIntoString("", EncodingType.Hex), readingBytes.ConvertBytesIntoString(" ", EncodingType.Ascii),
                                                          "Ответ не соответствует команде", true));
@@ -128,7 +128,7 @@ namespace SettingsValuesExchange
                             return;
                         }
                     }
-                    _worker.ReportProgress((int)ReportPorgressBackGroundWork.WritingLogMessageIntoComEntityLog,
+                    _worker.ReportProgress((int)WorkerReportID.LogComExchange,
                         new ComLogArguments(LogEntryType.Message, "", "", "Не удалось прочитать значение флага защиты регистров", true));
 
                     _com.DiscardInBuffer();
@@ -137,10 +137,10 @@ namespace SettingsValuesExchange
             }
             catch (Exception ex)
             {
-                _worker.ReportProgress((int)ReportPorgressBackGroundWork.WritingLogMessageIntoComEntityLog,
+                _worker.ReportProgress((int)WorkerReportID.LogComExchange,
                     new ComLogArguments(LogEntryType.Message, "", "", "Ошибка получения адреса устройства: " + ex.Message, true));
 
-                _worker.ReportProgress((int)ReportPorgressBackGroundWork.WritingMessageIntoEventLog,
+                _worker.ReportProgress((int)WorkerReportID.LogEventLogMessage,
                             new EventLogArguments(LogMessageType.Error, ex.Message));
 
             }
@@ -189,7 +189,7 @@ namespace SettingsValuesExchange
         {
             if (!_com.IsOpen && !TryOpenComPort())
             {
-                _worker.ReportProgress((int)ReportPorgressBackGroundWork.WritingLogMessageIntoComEntityLog,
+                _worker.ReportProgress((int)WorkerReportID.LogComExchange,
                     new ComLogArguments(LogEntryType.Message, "", "", "Не удалось установить значение флага защиты регистров", true));
                 return;
             }
@@ -214,7 +214,7 @@ namespace SettingsValuesExchange
                     _com.Write(readbytes, 0, readbytes.Length);
 
 
-                    _worker.ReportProgress((int)ReportPorgressBackGroundWork.WritingLogMessageIntoComEntityLog,
+                    _worker.ReportProgress((int)WorkerReportID.LogComExchange,
                         new ComLogArguments(LogEntryType.WriteIntoCom, setAditionalDeviceAddressCommand.GetMessageString(EncodingType.Hex, ""),
                                             setAditionalDeviceAddressCommand.GetMessageString(),
                                             "Установка адреса \""+_deviceAddress+ "\" для опроса устройства \"" + _deviceName+"\" по протоколу Modbus", false));
@@ -234,7 +234,7 @@ namespace SettingsValuesExchange
                             if (setAditionalDeviceAddressCommand.ValidateAnswer(readingBytes))
                             {
                                 _addressSetResult = true;
-                                _worker.ReportProgress((int) ReportPorgressBackGroundWork.WritingLogMessageIntoComEntityLog,
+                                _worker.ReportProgress((int) WorkerReportID.LogComExchange,
                                      new ComLogArguments(LogEntryType.ReadFromCom,
                                                          readingBytes.ConvertBytesIntoString("", EncodingType.Hex), readingBytes.ConvertBytesIntoString(" ", EncodingType.Ascii),
                                                          "Установка адреса успешна" , false));
@@ -242,7 +242,7 @@ namespace SettingsValuesExchange
                             }
                             else
                             {
-                                _worker.ReportProgress((int)ReportPorgressBackGroundWork.WritingLogMessageIntoComEntityLog,
+                                _worker.ReportProgress((int)WorkerReportID.LogComExchange,
                                      new ComLogArguments(LogEntryType.ReadFromCom,
                                                          readingBytes.ConvertBytesIntoString("", EncodingType.Hex), readingBytes.ConvertBytesIntoString(" ", EncodingType.Ascii),
                                                          "Получен неверный ответ.", true));
@@ -262,11 +262,11 @@ namespace SettingsValuesExchange
             catch (Exception ex)
             {
                 EventLog.Logs.WriteErrorIntoLog(ex, "Ошибка установки адрес устройства для опроса по протоколу Modbus");
-                _worker.ReportProgress((int)ReportPorgressBackGroundWork.WritingMessageIntoEventLog,
+                _worker.ReportProgress((int)WorkerReportID.LogEventLogMessage,
                         new EventLogArguments(LogMessageType.Error, ex.Message));
 
                 
-                _worker.ReportProgress((int)ReportPorgressBackGroundWork.WritingLogMessageIntoComEntityLog,
+                _worker.ReportProgress((int)WorkerReportID.LogComExchange,
                     new ComLogArguments(LogEntryType.Message, "", "", "Ошибка установки адрес устройства для опроса по протоколу Modbus: " + ex.Message, true));
 
             }

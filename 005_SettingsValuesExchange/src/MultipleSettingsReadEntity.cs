@@ -130,7 +130,7 @@ namespace SettingsValuesExchange
             {
                 // Type decides the concrete class. Array16 and Array8 settings are read in chunks
                 // instead of with one command.
-                if (setting.Type == SettingValueType.Array16)
+                if (setting.Type == SettingValueType.Uint16ArrayType)
                 {
                     Uint16ArraySetting array16setting = setting as Uint16ArraySetting;
                     success = GetArray16SettingValue(ref array16setting);
@@ -139,7 +139,7 @@ namespace SettingsValuesExchange
                     return success;
                 }
                 //настройка 8-битного массива
-                else if (setting.Type == SettingValueType.Array8)
+                else if (setting.Type == SettingValueType.Uint8ArrayType)
                 {
                     Uint8ArraySetting array8setting = setting as Uint8ArraySetting;
                     success = GetArray8SettingValue(ref array8setting);
@@ -272,7 +272,7 @@ namespace SettingsValuesExchange
             try
             {
                 //адрес регистра настройки и сдвиг относительно него, кол-во выбираемых регистров
-                ReadInputRegistersCommand readCommand = new ReadInputRegistersCommand(_slaveId, (ushort)(arraySetting.ModbusAddress + startIndex), (ushort)(stopIndex - startIndex));
+                ReadInputRegistersCommand readCommand = new ReadInputRegistersCommand(_slaveId, (ushort)(arraySetting.ModbusAddress + startIndex), (ushort)(stopIndex - startIndex + 1));
                 _worker.ReportProgress(1, new ComLogArguments(LogEntryType.WriteIntoCom,
                     readCommand.GetMessageString(EncodingType.Ascii), readCommand.GetMessageString(), "Запрос на чтение " + arraySetting.Name + ", " + startIndex + "..." + stopIndex, false));
                 //отправка
@@ -293,7 +293,7 @@ namespace SettingsValuesExchange
                     _com.Read(optionBuffer, 0, optionBuffer.Length);
 
                     AnswerParsingResult result = _readCommandsManager.GetSettingArray16ValuePartFromDeviceAnswer(ref arraySetting
-                        , optionBuffer, readCommand, startIndex, stopIndex - startIndex);
+                        , optionBuffer, readCommand, startIndex, stopIndex - startIndex + 1);
 
                     _worker.ReportProgress(1, new ComLogArguments(LogEntryType.ReadFromCom,
                         optionBuffer.ConvertBytesIntoString("", EncodingType.Ascii),
@@ -423,7 +423,7 @@ namespace SettingsValuesExchange
                     _com.Read(optionBuffer, 0, optionBuffer.Length);
 
                     AnswerParsingResult result = _readCommandsManager.GetSettingArray8ValuePartFromDeviceAnswer(ref arraySetting, 
-                        optionBuffer, readCommand, startIndex, stopIndex - startIndex);
+                        optionBuffer, readCommand, startIndex, stopIndex - startIndex + 1);
 
                     _worker.ReportProgress(1, new ComLogArguments(LogEntryType.ReadFromCom,
                         optionBuffer.ConvertBytesIntoString("", EncodingType.Ascii), optionBuffer.ConvertBytesIntoString(" "), result.ResultMessage, !result.IsSuccessful));

@@ -56,7 +56,7 @@ namespace SettingsValuesExchange
             // try, so the finally block does not run.
             if(!_com.IsOpen && !TryOpenComPort())
             {
-                _worker.ReportProgress((int)ReportPorgressBackGroundWork.WritingLogMessageIntoComEntityLog,
+                _worker.ReportProgress((int)WorkerReportID.LogComExchange,
                     new ComLogArguments(LogEntryType.Message,"","","Не удалось прочитать значение флага защиты регистров",true));
                 return;
             }
@@ -72,7 +72,7 @@ namespace SettingsValuesExchange
                     _com.Write(readbytes, 0, readbytes.Length);
 
 
-                    _worker.ReportProgress((int)ReportPorgressBackGroundWork.WritingLogMessageIntoComEntityLog,
+                    _worker.ReportProgress((int)WorkerReportID.LogComExchange,
                         new ComLogArguments(LogEntryType.WriteIntoCom, readCoilstCommand.GetMessageString(EncodingType.Hex,""),
                                             readCoilstCommand.GetMessageString(),
                                             "Запрос на чтение состояния флага защиты регистров устройства " + _deviceName, false));
@@ -92,20 +92,20 @@ namespace SettingsValuesExchange
                             if (readCoilstCommand.ValidateAnswer(readingBytes))
                             {
                                 var state = (bool)readCoilstCommand.GetValue(readingBytes, 0);
-                                _worker.ReportProgress((int)ReportPorgressBackGroundWork.WritingLogMessageIntoComEntityLog,
+                                _worker.ReportProgress((int)WorkerReportID.LogComExchange,
                                      new ComLogArguments(LogEntryType.ReadFromCom,
                                                          readingBytes.ConvertBytesIntoString("", EncodingType.Hex), readingBytes.ConvertBytesIntoString(" ", EncodingType.Ascii),
                                                          "Чтение флага защиты регистров успешно: " + state , false));
 
-                                // Coil on maps to Registered and coil off to NotRegistered.
-                                _tempConfigurationState = state ? ConfigurationState.Registered : ConfigurationState.NotRegistered;
+                                // Coil on (protection set) means writing is Forbidden, coil off Allowed.
+                                _tempConfigurationState = state ? ConfigurationState.Forbidden : ConfigurationState.Allowed;
                             }
                             else
                             {
                                 _com.DiscardInBuffer();
                                 _com.DiscardOutBuffer();
 
-                                _worker.ReportProgress((int)ReportPorgressBackGroundWork.WritingLogMessageIntoComEntityLog,
+                                _worker.ReportProgress((int)WorkerReportID.LogComExchange,
                                      new ComLogArguments(LogEntryType.ReadFromCom,
                                                          readingBytes.ConvertBytesIntoString("", EncodingType.Hex), readingBytes.ConvertBytesIntoString(" ", EncodingType.Ascii),
                                                          "Ответ не соответствует команде", true));
@@ -123,7 +123,7 @@ namespace SettingsValuesExchange
                             return;
                         }
                     }
-                    _worker.ReportProgress((int)ReportPorgressBackGroundWork.WritingLogMessageIntoComEntityLog,
+                    _worker.ReportProgress((int)WorkerReportID.LogComExchange,
                         new ComLogArguments(LogEntryType.Message, "", "", "Не удалось прочитать значение флага защиты регистров", true));
 
                     // A timeout or a wrong answer always yields Unknown, never a stale value.
@@ -140,10 +140,10 @@ namespace SettingsValuesExchange
 
 
                 
-                _worker.ReportProgress((int)ReportPorgressBackGroundWork.WritingLogMessageIntoComEntityLog,
+                _worker.ReportProgress((int)WorkerReportID.LogComExchange,
                     new ComLogArguments(LogEntryType.Message, "", "", "Не удалось прочитать значение флага защиты регистров: " + ex.Message, true));
 
-                _worker.ReportProgress((int)ReportPorgressBackGroundWork.WritingMessageIntoEventLog,
+                _worker.ReportProgress((int)WorkerReportID.LogEventLogMessage,
                             new EventLogArguments(LogMessageType.Error, ex.Message));
 
                 _tempConfigurationState = ConfigurationState.Unknown;
@@ -158,7 +158,7 @@ namespace SettingsValuesExchange
         }
 
         /// <summary>
-        /// Blocks until the read ends and returns Registered, NotRegistered, or Unknown on port
+        /// Blocks until the read ends and returns Forbidden (flag set), Allowed, or Unknown on port
         /// failure, timeout, a wrong answer or an exception.
         /// </summary>
         public ConfigurationState GetProtectionFlagValue()
@@ -194,7 +194,7 @@ namespace SettingsValuesExchange
         {
             if(!_com.IsOpen && !TryOpenComPort())
             {
-                _worker.ReportProgress((int)ReportPorgressBackGroundWork.WritingLogMessageIntoComEntityLog,
+                _worker.ReportProgress((int)WorkerReportID.LogComExchange,
                     new ComLogArguments(LogEntryType.Message, "", "", "Не удалось установить значение флага защиты регистров", true));
                 return;
             }
@@ -211,7 +211,7 @@ namespace SettingsValuesExchange
                     _com.Write(readbytes, 0, readbytes.Length);
 
 
-                    _worker.ReportProgress((int)ReportPorgressBackGroundWork.WritingLogMessageIntoComEntityLog,
+                    _worker.ReportProgress((int)WorkerReportID.LogComExchange,
                         new ComLogArguments(LogEntryType.WriteIntoCom, setProtectionFlagCommand.GetMessageString(EncodingType.Hex,""),
                                             setProtectionFlagCommand.GetMessageString(),
                                             "Установка флага защиты регистров утройства " + _deviceName, false));
@@ -229,7 +229,7 @@ namespace SettingsValuesExchange
                             if (setProtectionFlagCommand.ValidateAnswer(readingBytes))
                             {
                                 _protectionSetResult = true;
-                                _worker.ReportProgress((int) ReportPorgressBackGroundWork.WritingLogMessageIntoComEntityLog,
+                                _worker.ReportProgress((int) WorkerReportID.LogComExchange,
                                      new ComLogArguments(LogEntryType.ReadFromCom,
                                                          readingBytes.ConvertBytesIntoString("", EncodingType.Hex), readingBytes.ConvertBytesIntoString(" ", EncodingType.Ascii),
                                                          "Установка флага успешна" , false));
@@ -237,7 +237,7 @@ namespace SettingsValuesExchange
                             }
                             else
                             {
-                                _worker.ReportProgress((int)ReportPorgressBackGroundWork.WritingLogMessageIntoComEntityLog,
+                                _worker.ReportProgress((int)WorkerReportID.LogComExchange,
                                      new ComLogArguments(LogEntryType.ReadFromCom,
                                                          readingBytes.ConvertBytesIntoString("", EncodingType.Hex), readingBytes.ConvertBytesIntoString(" ", EncodingType.Ascii),
                                                          "Получен неверный ответ.", true));
@@ -257,11 +257,11 @@ namespace SettingsValuesExchange
             catch (Exception ex)
             {
                 EventLog.Logs.WriteErrorIntoLog(ex, "Ошибка установки флага защиты регистров");
-                _worker.ReportProgress((int)ReportPorgressBackGroundWork.WritingMessageIntoEventLog,
+                _worker.ReportProgress((int)WorkerReportID.LogEventLogMessage,
                         new EventLogArguments(LogMessageType.Error, ex.Message));
 
                 
-                _worker.ReportProgress((int)ReportPorgressBackGroundWork.WritingLogMessageIntoComEntityLog,
+                _worker.ReportProgress((int)WorkerReportID.LogComExchange,
                     new ComLogArguments(LogEntryType.Message, "", "", "Ошибка установки флага защиты регистров: " + ex.Message, true));
 
             }

@@ -22,48 +22,48 @@ namespace SettingsValuesExchange
             // many registers the matching parser below reads from the reply.
             switch (setting.Type)
             {
-                case SettingValueType.Uint8:
+                case SettingValueType.Uint8Type:
                     return new ReadInputRegistersCommand(slaveId, setting.ModbusAddress, 1);
-                case SettingValueType.Uint16:
+                case SettingValueType.Uint16Type:
                     return new ReadInputRegistersCommand(slaveId, setting.ModbusAddress, 1);
-                case SettingValueType.Sint8:
+                case SettingValueType.Sint8Type:
                     return new ReadInputRegistersCommand(slaveId, setting.ModbusAddress, 1);
-                case SettingValueType.Sint16:
+                case SettingValueType.Sint16Type:
                     return new ReadInputRegistersCommand(slaveId, setting.ModbusAddress, 1);
-                case SettingValueType.Enum:
+                case SettingValueType.EnumType:
                     return new ReadInputRegistersCommand(slaveId, setting.ModbusAddress, 1);
-                case SettingValueType.Uint32:
+                case SettingValueType.Uint32Type:
                     return new ReadInputRegistersCommand(slaveId, setting.ModbusAddress, 2);
-                case SettingValueType.Uint64:
+                case SettingValueType.Uint64Type:
                     return new ReadInputRegistersCommand(slaveId, setting.ModbusAddress, 4);
-                case SettingValueType.Uint96:
+                case SettingValueType.Uint96Type:
                     return new ReadInputRegistersCommand(slaveId, setting.ModbusAddress, 6);
-                case SettingValueType.Sint32:
+                case SettingValueType.Sint32Type:
                     return new ReadInputRegistersCommand(slaveId, setting.ModbusAddress, 2);
-                case SettingValueType.Sint64:
+                case SettingValueType.Sint64Type:
                     return new ReadInputRegistersCommand(slaveId, setting.ModbusAddress, 4);
-                case SettingValueType.Float:
+                case SettingValueType.FloatType:
                     return new ReadInputRegistersCommand(slaveId, setting.ModbusAddress, 2);
-                case SettingValueType.Bool:
+                case SettingValueType.BoolType:
                     // Bool is the only type read as a coil, a single bit, instead of registers.
                     // Its parser expects GetValue to yield a bool for index 0.
                     return new ReadCoilsCommand(slaveId, setting.ModbusAddress, 1);
-                case SettingValueType.String:
+                case SettingValueType.StringType:
                     // A String-typed setting must be a StringSetting instance. Otherwise the "as"
                     // cast gives null and this line throws a NullReferenceException. The string
                     // parser takes the same register count from the setting, not from the reply.
                     return new ReadInputRegistersCommand(slaveId, setting.ModbusAddress, (setting as StringSetting).GetRegistersQuantity());
-                case SettingValueType.IpAdress:
+                case SettingValueType.IpType:
                     return new ReadInputRegistersCommand(slaveId, setting.ModbusAddress, 2);
-                case SettingValueType.DateTime:
+                case SettingValueType.DateTimeType:
                     return new ReadInputRegistersCommand(slaveId, setting.ModbusAddress, 3);
-                case SettingValueType.Uint16Array:
+                case SettingValueType.Uint16ArrayType:
                     // The whole array is requested in one command, and Length is cast to ushort. A
                     // length above 65535 would wrap around.
                     return new ReadInputRegistersCommand(slaveId, setting.ModbusAddress, (ushort)(setting as Uint16ArraySetting).Length);
-                case SettingValueType.Bit8Mask:
+                case SettingValueType.Bit8MaskType:
                     return new ReadInputRegistersCommand(slaveId, setting.ModbusAddress, 1);
-                case SettingValueType.Bit16Mask:
+                case SettingValueType.Bit16MaskType:
                     return new ReadInputRegistersCommand(slaveId, setting.ModbusAddress, 1);
                 case SettingValueType.UnixTimestamp:
                     return new ReadInputRegistersCommand(slaveId, setting.ModbusAddress, 2);
@@ -187,43 +187,43 @@ namespace SettingsValuesExchange
                 // failure result and leave the setting untouched.
                 switch (setting.Type)
                 {
-                    case SettingValueType.Float:
+                    case SettingValueType.FloatType:
                         return GetSettingValueFromDeviceAnswer_FloatType(ref setting, answer, command);
-                    case SettingValueType.Uint8:
+                    case SettingValueType.Uint8Type:
                         return GetSettingValueFromDeviceAnswer_Uint8Type(ref setting, answer, command);
                     // Enum shares the Uint8 parser, so only the low byte of the register is used.
                     // A register value of 0x0105 yields 5.
-                    case SettingValueType.Enum:
+                    case SettingValueType.EnumType:
                         return GetSettingValueFromDeviceAnswer_Uint8Type(ref setting, answer, command);
-                    case SettingValueType.Uint16:
+                    case SettingValueType.Uint16Type:
                         return GetSettingValueFromDeviceAnswer_Uint16Type(ref setting, answer, command);
-                    case SettingValueType.Uint32:
+                    case SettingValueType.Uint32Type:
                         return GetSettingValueFromDeviceAnswer_Uint32Type(ref setting, answer, command);
-                    case SettingValueType.Uint64:
+                    case SettingValueType.Uint64Type:
                         return GetSettingValueFromDeviceAnswer_Uint64Type(ref setting, answer, command);
-                    case SettingValueType.Sint8:
+                    case SettingValueType.Sint8Type:
                         return GetSettingValueFromDeviceAnswer_Sint8Type(ref setting, answer, command);
-                    case SettingValueType.Sint16:
+                    case SettingValueType.Sint16Type:
                         return GetSettingValueFromDeviceAnswer_Sint16Type(ref setting, answer, command);
-                    case SettingValueType.Sint32:
+                    case SettingValueType.Sint32Type:
                         return GetSettingValueFromDeviceAnswer_Sint32Type(ref setting, answer, command);
-                    case SettingValueType.Sint64:
+                    case SettingValueType.Sint64Type:
                         return GetSettingValueFromDeviceAnswer_Sint64Type(ref setting, answer, command);
-                    case SettingValueType.Bool:
+                    case SettingValueType.BoolType:
                         return GetSettingValueFromDeviceAnswer_BoolType(ref setting, answer, command);
-                    case SettingValueType.DateTime:
+                    case SettingValueType.DateTimeType:
                         return GetSettingValueFromDeviceAnswer_DateTimeType(ref setting, answer, command);
                     case SettingValueType.UnixTimestamp:
                         return GetSettingValueFromDeviceAnswer_UnixTimestamp(ref setting, answer, command);
-                    case SettingValueType.String:
+                    case SettingValueType.StringType:
                         return GetSettingValueFromDeviceAnswer_StringType(ref setting, answer, command);
-                    case SettingValueType.Uint96:
+                    case SettingValueType.Uint96Type:
                         return GetSettingValueFromDeviceAnswer_Uint96Type(ref setting, answer, command);
-                    case SettingValueType.IpAdress:
+                    case SettingValueType.IpType:
                         return GetSettingValueFromDeviceAnswer_IpType(ref setting, answer, command);
-                    case SettingValueType.Bit8Mask:
+                    case SettingValueType.Bit8MaskType:
                         return GetSettingValueFromDeviceAnswer_Bit8MaskType(ref setting, answer, command);
-                    case SettingValueType.Bit16Mask:
+                    case SettingValueType.Bit16MaskType:
                         return GetSettingValueFromDeviceAnswer_Bit16MaskType(ref setting, answer, command);
                     default:
                         return new AnswerParsingResult("Тип данных не распознан", false);

@@ -125,13 +125,13 @@ namespace SettingsValuesExchange
         // Convert.ToByte then gives 0 for the array paths.
         object defaultValue = GetDefaultValue(setting);
 
-        if (setting.Type == SettingValueType.Uint16ArraySetting)
+        if (setting.Type == SettingValueType.Uint16ArrayType)
         {
           Uint16ArraySetting arraySetting = setting as Uint16ArraySetting;
           return RestoreUint16ArraySettingValueProcedure(arraySetting, Convert.ToUInt16(defaultValue));
         }
 
-        if (setting.Type == SettingValueType.Uint8ArraySetting)
+        if (setting.Type == SettingValueType.Uint8ArrayType)
         {
           Uint8ArraySetting arraySetting = setting as Uint8ArraySetting;
           return RestoreUint8ArraySettingValueProcedure(arraySetting, Convert.ToByte(defaultValue));
@@ -241,17 +241,17 @@ namespace SettingsValuesExchange
 
     private object GetDefaultValue(Setting setting)
     {
-      if (setting.Type == SettingValueType.DateTimeSetting)
+      if (setting.Type == SettingValueType.DateTimeType)
       {
         DateTimeSetting dateTimeSetting = setting as DateTimeSetting;
         switch (dateTimeSetting.DefaultValueType)
         {
           
           // The time is taken when the value is built, just before sending.
-          case DateTimeDefaultValueType.Now:
+          case DateTimeDefaultValueType.Current:
             return new TorrelorNexusDateTime(DateTime.Now);
           
-          case DateTimeDefaultValueType.Defined:
+          case DateTimeDefaultValueType.Selected:
             return new TorrelorNexusDateTime(dateTimeSetting.DefaulDateTimeValue);
           
           // Any other default type yields null.
@@ -338,7 +338,7 @@ namespace SettingsValuesExchange
           Thread.Sleep(ReadTimeout);
           ushort elementsAmountForCurrCommand = currIteration == iterationsAmount - 1
             ? (ushort)elementsAmountInLastIteration
-            : Array16Partition;
+            : (ushort)Array16Partition;
           // Indices are cast to ushort, so they wrap above 65535.
           ushort startIndex = (ushort)(currIteration * Array16Partition);
           ushort stopIndex = (ushort)(currIteration * Array16Partition + elementsAmountForCurrCommand - 1);
@@ -477,7 +477,7 @@ namespace SettingsValuesExchange
           Thread.Sleep(ReadTimeout);
           ushort elementsAmountForCurrCommand = currIteration == iterationsAmount - 1
             ? (ushort)elementsAmountInLastIteration
-            : Array8Partition;
+            : (ushort)Array8Partition;
           ushort startIndex = (ushort)(currIteration * Array8Partition);
           ushort stopIndex = (ushort)(currIteration * Array8Partition + elementsAmountForCurrCommand - 1);
 
@@ -527,7 +527,7 @@ namespace SettingsValuesExchange
             int positionIndex = (i % Array8Partition) / 2;
 
             //Четный - младший байт
-            if (Extensions.IsEven(i))
+            if (i.IsEven())
               ushortArray8To16[positionIndex] =
                 ushortArray8To16[positionIndex].SetLoByte(defaultValue);
             //Нечетный - старший байт

@@ -6,7 +6,6 @@ using System.IO.Ports;
 using ModbusRtuDriver.CommandTypes;
 using ModbusRtuDriver;
 using ConfiguratorXmlData;
-using ModbusRtuDriver.AnswerTypes;
 using EventLog;
 
 namespace SettingsValuesExchange
@@ -236,7 +235,7 @@ namespace SettingsValuesExchange
                     _com.Read(reply, 0, reply.Length);
 
                     // Производим разбор ответа
-                    AnswerParsingResult result = _readCommandsManager.GetSettingArray16ValuePartFromDeviceAnswer(ref arraySetting, reply, commandPart, startIndex, stopIndex - startIndex);
+                    AnswerParsingResult result = _readCommandsManager.GetSettingArray16ValuePartFromDeviceAnswer(ref arraySetting, reply, commandPart, startIndex, stopIndex - startIndex + 1);
 
                     _worker.ReportProgress(
                         (int)WorkerReportID.LogComExchange,
@@ -357,7 +356,7 @@ namespace SettingsValuesExchange
                     _com.Read(reply, 0, reply.Length);
 
                     // Производим разбор ответа
-                    AnswerParsingResult result = _readCommandsManager.GetSettingArray8ValuePartFromDeviceAnswer(ref arraySetting, reply, commandPart, startIndex, stopIndex - startIndex);
+                    AnswerParsingResult result = _readCommandsManager.GetSettingArray8ValuePartFromDeviceAnswer(ref arraySetting, reply, commandPart, startIndex, stopIndex - startIndex + 1);
 
                     _worker.ReportProgress(
                         (int)WorkerReportID.LogComExchange,
@@ -407,7 +406,7 @@ namespace SettingsValuesExchange
 
             try
             {
-                if (setting.Type == SettingValueType.Uint16array)
+                if (setting.Type == SettingValueType.Uint16ArrayType)
                 {
                     Uint16ArraySetting arrSetting = setting as Uint16ArraySetting;
                     success = GetArray16SettingValue(ref arrSetting);
@@ -416,7 +415,7 @@ namespace SettingsValuesExchange
                     return success;
                 }
 
-                if (setting.Type == SettingValueType.Uint8array)
+                if (setting.Type == SettingValueType.Uint8ArrayType)
                 {
                     Uint8ArraySetting arrSetting = setting as Uint8ArraySetting;
                     success = GetArray8SettingValue(ref arrSetting);

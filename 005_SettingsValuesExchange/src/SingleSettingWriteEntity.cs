@@ -67,13 +67,13 @@ namespace SettingsValuesExchange
             }
 
             // Arrays branch off before the lock because each chunk takes the lock on its own.
-            if (_setting.Type == SettingValueType.Uint16Array)
+            if (_setting.Type == SettingValueType.Uint16ArrayType)
             {
                 var arraySetting = _setting as Uint16ArraySetting;
                 SetUint16ArraySettingValueProcedure(arraySetting);
                 return;
             }
-            if (_setting.Type == SettingValueType.Uint8Array)
+            if (_setting.Type == SettingValueType.Uint8ArrayType)
             {
                 var arraySetting = _setting as Uint8ArraySetting;
                 SetUint8ArraySettingValueProcedure(arraySetting);
@@ -153,9 +153,9 @@ namespace SettingsValuesExchange
         /// </summary>
         private string GetStringValueForShowingInLog(Setting setting, object newValue)
         {
-            if (_setting.Type == SettingValueType.UInt8Mask)
+            if (_setting.Type == SettingValueType.Bit8MaskType)
                 return Convert.ToString((byte) newValue, 2).PadLeft(8, '0').Insert(0, "0b");
-            if (_setting.Type == SettingValueType.UInt16Mask)
+            if (_setting.Type == SettingValueType.Bit16MaskType)
                 return Convert.ToString((ushort) newValue, 2).PadLeft(16, '0').Insert(0, "0b");
             return newValue.ToString();
         }

@@ -1,0 +1,13 @@
+namespace SettingsValuesExchange
+{
+    /// <summary>
+    /// Окно восстановления значений по умолчанию
+    /// </summary>
+    public interface IRestoreDefaultsWindow
+    {
+        /// <summary>
+        /// Шаг прогресс-бара на каждую записанную настройку
+        /// </summary>
+        void ProgressBarPerformStep();
+    }
+}
