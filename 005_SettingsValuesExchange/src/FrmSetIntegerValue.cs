@@ -37,18 +37,18 @@ public object ValueForSet
 {
 get
 {
-if (_valueDisplayFormat == ValueDisplayFormat.Decimal)
+if (_valueDisplayFormat == ValueDisplayFormat.Dec)
 {
 switch (_valueType)
 {
-case SettingValueType.Unsigned8: return byte.Parse(tbxValue.Text);
-case SettingValueType.Unsigned16: return ushort.Parse(tbxValue.Text);
-case SettingValueType.Unsigned32: return uint.Parse(tbxValue.Text);
-case SettingValueType.Unsigned64: return ulong.Parse(tbxValue.Text);
-case SettingValueType.Signed8: return sbyte.Parse(tbxValue.Text);
-case SettingValueType.Signed16: return short.Parse(tbxValue.Text);
-case SettingValueType.Signed32: return int.Parse(tbxValue.Text);
-case SettingValueType.Signed64: return long.Parse(tbxValue.Text);
+case SettingValueType.Uint8Type: return byte.Parse(tbxValue.Text);
+case SettingValueType.Uint16Type: return ushort.Parse(tbxValue.Text);
+case SettingValueType.Uint32Type: return uint.Parse(tbxValue.Text);
+case SettingValueType.Uint64Type: return ulong.Parse(tbxValue.Text);
+case SettingValueType.Sint8Type: return sbyte.Parse(tbxValue.Text);
+case SettingValueType.Sint16Type: return short.Parse(tbxValue.Text);
+case SettingValueType.Sint32Type: return int.Parse(tbxValue.Text);
+case SettingValueType.Sint64Type: return long.Parse(tbxValue.Text);
 default: return 0;
 }
 }
@@ -56,29 +56,29 @@ else if (_valueDisplayFormat == ValueDisplayFormat.Hex)
 {
 switch (_valueType)
 {
-case SettingValueType.Unsigned8: return byte.Parse(tbxValue.Text, NumberStyles.HexNumber);
-case SettingValueType.Unsigned16: return ushort.Parse(tbxValue.Text, NumberStyles.HexNumber);
-case SettingValueType.Unsigned32: return uint.Parse(tbxValue.Text, NumberStyles.HexNumber);
-case SettingValueType.Unsigned64: return ulong.Parse(tbxValue.Text, NumberStyles.HexNumber);
-case SettingValueType.Signed8: return sbyte.Parse(tbxValue.Text, NumberStyles.HexNumber);
-case SettingValueType.Signed16: return short.Parse(tbxValue.Text, NumberStyles.HexNumber);
-case SettingValueType.Signed32: return int.Parse(tbxValue.Text, NumberStyles.HexNumber);
-case SettingValueType.Signed64: return long.Parse(tbxValue.Text, NumberStyles.HexNumber);
+case SettingValueType.Uint8Type: return byte.Parse(tbxValue.Text, NumberStyles.HexNumber);
+case SettingValueType.Uint16Type: return ushort.Parse(tbxValue.Text, NumberStyles.HexNumber);
+case SettingValueType.Uint32Type: return uint.Parse(tbxValue.Text, NumberStyles.HexNumber);
+case SettingValueType.Uint64Type: return ulong.Parse(tbxValue.Text, NumberStyles.HexNumber);
+case SettingValueType.Sint8Type: return sbyte.Parse(tbxValue.Text, NumberStyles.HexNumber);
+case SettingValueType.Sint16Type: return short.Parse(tbxValue.Text, NumberStyles.HexNumber);
+case SettingValueType.Sint32Type: return int.Parse(tbxValue.Text, NumberStyles.HexNumber);
+case SettingValueType.Sint64Type: return long.Parse(tbxValue.Text, NumberStyles.HexNumber);
 default: return 0;
 }
 }
-else if (_valueDisplayFormat == ValueDisplayFormat.Binary)
+else if (_valueDisplayFormat == ValueDisplayFormat.Bin)
 {
 switch (_valueType)
 {
-case SettingValueType.Unsigned8: return Convert.ToByte(tbxValue.Text, 2);
-case SettingValueType.Unsigned16: return Convert.ToUInt16(tbxValue.Text, 2);
-case SettingValueType.Unsigned32: return Convert.ToUInt32(tbxValue.Text, 2);
-case SettingValueType.Unsigned64: return Convert.ToUInt64(tbxValue.Text, 2);
-case SettingValueType.Signed8: return Convert.ToSByte(tbxValue.Text, 2);
-case SettingValueType.Signed16: return Convert.ToInt16(tbxValue.Text, 2);
-case SettingValueType.Signed32: return Convert.ToInt32(tbxValue.Text, 2);
-case SettingValueType.Signed64: return Convert.ToInt64(tbxValue.Text, 2);
+case SettingValueType.Uint8Type: return Convert.ToByte(tbxValue.Text, 2);
+case SettingValueType.Uint16Type: return Convert.ToUInt16(tbxValue.Text, 2);
+case SettingValueType.Uint32Type: return Convert.ToUInt32(tbxValue.Text, 2);
+case SettingValueType.Uint64Type: return Convert.ToUInt64(tbxValue.Text, 2);
+case SettingValueType.Sint8Type: return Convert.ToSByte(tbxValue.Text, 2);
+case SettingValueType.Sint16Type: return Convert.ToInt16(tbxValue.Text, 2);
+case SettingValueType.Sint32Type: return Convert.ToInt32(tbxValue.Text, 2);
+case SettingValueType.Sint64Type: return Convert.ToInt64(tbxValue.Text, 2);
 default: return 0;
 }
 }
@@ -130,10 +130,10 @@ string strDecValue;
 
 // In real-value mode the decimal key filter and an empty prefix label are used, whatever the
 // display format.
-if (_valueDisplayFormat == ValueDisplayFormat.Decimal || _setRealValue)
+if (_valueDisplayFormat == ValueDisplayFormat.Dec || _setRealValue)
 {
 lab0x.Text = string.Empty;
-tbxValue.KeyPress += (sender, args) => TextBoxInputCheck.CheckInput(sender as TextBox, args, _signed ? InputValueType.Integer : InputValueType.Unsigned);
+tbxValue.KeyPress += (sender, args) => TextBoxInputCheck.CheckInput(sender as TextBox, args, _signed ? InputValueType.Int : InputValueType.UnsignedInt);
 }
 else if (_valueDisplayFormat == ValueDisplayFormat.Hex)
 {
@@ -142,7 +142,7 @@ lab0x.Text = "0x";
 // digits below.
 tbxValue.KeyPress += (sender, args) => TextBoxInputCheck.CheckHexInput(sender as TextBox, args, _bytesAmount * 2);
 }
-else if (_valueDisplayFormat == ValueDisplayFormat.Binary)
+else if (_valueDisplayFormat == ValueDisplayFormat.Bin)
 {
 lab0x.Text = "0b";
 tbxValue.KeyPress += (sender, args) => TextBoxInputCheck.CheckBinaryInput(sender as TextBox, args, _bytesAmount * 8);
@@ -160,7 +160,7 @@ if (setting.HasCurrentValue)
 {
 strDecValue = setting.StringCurrentValue;
 
-if (_valueDisplayFormat == ValueDisplayFormat.Hex || _valueDisplayFormat == ValueDisplayFormat.Binary)
+if (_valueDisplayFormat == ValueDisplayFormat.Hex || _valueDisplayFormat == ValueDisplayFormat.Bin)
 tbxValue.Text = strDecValue.Substring(2, strDecValue.Length - 2); // убираем "0x" для Hex и "0b" для Binary
 else tbxValue.Text = strDecValue;
 }
@@ -198,33 +198,33 @@ return base.ProcessCmdKey(ref msg, keyData);
 /// </summary>
 private void btnApply_Click(object sender, EventArgs e)
 {
-if (_valueDisplayFormat == ValueDisplayFormat.Decimal)
+if (_valueDisplayFormat == ValueDisplayFormat.Dec)
 {
 switch (_valueType)
 {
-case SettingValueType.Unsigned8: byte vu8; if (!byte.TryParse(tbxValue.Text, out vu8)) { MessageBox.Show("Недопустимое значение."); return; } break;
-case SettingValueType.Unsigned16: ushort vu16; if (!ushort.TryParse(tbxValue.Text, out vu16)) { MessageBox.Show("Недопустимое значение."); return; } break;
-case SettingValueType.Unsigned32: uint vu32; if (!uint.TryParse(tbxValue.Text, out vu32)) { MessageBox.Show("Недопустимое значение."); return; } break;
-case SettingValueType.Unsigned64: ulong vu64; if (!ulong.TryParse(tbxValue.Text, out vu64)) { MessageBox.Show("Недопустимое значение."); return; } break;
-case SettingValueType.Signed8: sbyte vs8; if (!sbyte.TryParse(tbxValue.Text, out vs8)) { MessageBox.Show("Недопустимое значение."); return; } break;
-case SettingValueType.Signed16: short vs16; if (!short.TryParse(tbxValue.Text, out vs16)) { MessageBox.Show("Недопустимое значение."); return; } break;
-case SettingValueType.Signed32: int vs32; if (!int.TryParse(tbxValue.Text, out vs32)) { MessageBox.Show("Недопустимое значение."); return; } break;
-case SettingValueType.Signed64: long vs64; if (!long.TryParse(tbxValue.Text, out vs64)) { MessageBox.Show("Недопустимое значение."); return; } break;
+case SettingValueType.Uint8Type: byte vu8; if (!byte.TryParse(tbxValue.Text, out vu8)) { MessageBox.Show("Недопустимое значение."); return; } break;
+case SettingValueType.Uint16Type: ushort vu16; if (!ushort.TryParse(tbxValue.Text, out vu16)) { MessageBox.Show("Недопустимое значение."); return; } break;
+case SettingValueType.Uint32Type: uint vu32; if (!uint.TryParse(tbxValue.Text, out vu32)) { MessageBox.Show("Недопустимое значение."); return; } break;
+case SettingValueType.Uint64Type: ulong vu64; if (!ulong.TryParse(tbxValue.Text, out vu64)) { MessageBox.Show("Недопустимое значение."); return; } break;
+case SettingValueType.Sint8Type: sbyte vs8; if (!sbyte.TryParse(tbxValue.Text, out vs8)) { MessageBox.Show("Недопустимое значение."); return; } break;
+case SettingValueType.Sint16Type: short vs16; if (!short.TryParse(tbxValue.Text, out vs16)) { MessageBox.Show("Недопустимое значение."); return; } break;
+case SettingValueType.Sint32Type: int vs32; if (!int.TryParse(tbxValue.Text, out vs32)) { MessageBox.Show("Недопустимое значение."); return; } break;
+case SettingValueType.Sint64Type: long vs64; if (!long.TryParse(tbxValue.Text, out vs64)) { MessageBox.Show("Недопустимое значение."); return; } break;
 default: break;
 }
 }
 switch (_valueType)
 {
-case SettingValueType.Unsigned8: Tag = (byte)ValueForSet; break;
-case SettingValueType.Unsigned16: Tag = (ushort)ValueForSet; break;
-case SettingValueType.Unsigned32: Tag = (uint)ValueForSet; break;
-case SettingValueType.Unsigned64: Tag = (ulong)ValueForSet; break;
+case SettingValueType.Uint8Type: Tag = (byte)ValueForSet; break;
+case SettingValueType.Uint16Type: Tag = (ushort)ValueForSet; break;
+case SettingValueType.Uint32Type: Tag = (uint)ValueForSet; break;
+case SettingValueType.Uint64Type: Tag = (ulong)ValueForSet; break;
 // Unlike the other cases, Tag holds the result of GetLastByte or GetLastRegister rather than the
 // sbyte or short itself. Callers must expect that type.
-case SettingValueType.Signed8: sbyte s8 = (sbyte)ValueForSet; Tag = s8.GetLastByte(); break;
-case SettingValueType.Signed16: short s16 = (short)ValueForSet; Tag = s16.GetLastRegister(); break;
-case SettingValueType.Signed32: Tag = (int)ValueForSet; break;
-case SettingValueType.Signed64: Tag = (long)ValueForSet; break;
+case SettingValueType.Sint8Type: sbyte s8 = (sbyte)ValueForSet; Tag = s8.GetLastByte(); break;
+case SettingValueType.Sint16Type: short s16 = (short)ValueForSet; Tag = s16.GetLastRegister(); break;
+case SettingValueType.Sint32Type: Tag = (int)ValueForSet; break;
+case SettingValueType.Sint64Type: Tag = (long)ValueForSet; break;
 default: break;
 }
 DialogResult = DialogResult.OK;

@@ -25,6 +25,8 @@ namespace SettingsValuesExchange
     public FrmSetUint16ArrayValue(Setting setting)
     {
       this.InitializeComponent();
+      this.Text = "Присвоение значения настройки";
+      this.labHelpMessage.Text = string.Format("Задать значение для настройки \"{0}\": {1}", (object) setting.Name, (object) setting.Description);
       this._valueDisplayFormat = ((IntSetting) (setting as Uint16ArraySetting)).ValueDisplayFormat;
       this._arrayLength = (setting as Uint16ArraySetting).Length;
       if (this._valueDisplayFormat == ValueDisplayFormat.Hex)

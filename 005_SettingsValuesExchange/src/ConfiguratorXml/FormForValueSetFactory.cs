@@ -17,37 +17,37 @@ namespace ConfiguratorXml
         {
             switch (setting.Type)
             {
-                case SettingValueType.Int8:
-                case SettingValueType.UInt8:
-                case SettingValueType.Int16:
-                case SettingValueType.UInt16:
-                case SettingValueType.Int32:
-                case SettingValueType.UInt32:
-                case SettingValueType.Int64:
-                case SettingValueType.UInt64:
+                case SettingValueType.Sint8Type:
+                case SettingValueType.Uint8Type:
+                case SettingValueType.Sint16Type:
+                case SettingValueType.Uint16Type:
+                case SettingValueType.Sint32Type:
+                case SettingValueType.Uint32Type:
+                case SettingValueType.Sint64Type:
+                case SettingValueType.Uint64Type:
                     return new FrmSetIntegerValue(setting, false);
-                case SettingValueType.Bool:
+                case SettingValueType.BoolType:
                     return new FrmSetBoolValue(setting, false);
-                case SettingValueType.Float:
+                case SettingValueType.FloatType:
                     return new FrmSetFloatValue(setting, false);
-                case SettingValueType.String:
+                case SettingValueType.StringType:
                     return new FrmSetStringValue(setting);
-                case SettingValueType.DateTime:
-                case SettingValueType.DateTimeSec:
+                case SettingValueType.DateTimeType:
+                case SettingValueType.UnixTimestamp:
                     return new FrmSetDateTimeValue(setting);
-                case SettingValueType.Enum:
+                case SettingValueType.EnumType:
                     return new FrmSetEnumValue(setting);
-                case SettingValueType.Uint96:
+                case SettingValueType.Uint96Type:
                     return new FrmSetUint96Value(setting);
-                case SettingValueType.Uint16Array:
+                case SettingValueType.Uint16ArrayType:
                     return new FrmSetUint16ArrayValue(setting);
-                case SettingValueType.Uint8Array:
+                case SettingValueType.Uint8ArrayType:
                     return new FrmSetUint8ArrayValue(setting);
-                case SettingValueType.IpAdress:
+                case SettingValueType.IpType:
                     return new FrmSetIpValue(setting);
-                case SettingValueType.UInt8Mask:
+                case SettingValueType.Bit8MaskType:
                     return new FrmSetBit8MaskValue(setting);
-                case SettingValueType.UInt16Mask:
+                case SettingValueType.Bit16MaskType:
                     return new FrmSetBit16MaskValue(setting);
             }
             return null;
@@ -62,37 +62,37 @@ namespace ConfiguratorXml
             if (lstSetting.Count == 0) return null;
             switch (lstSetting[0].Type)
             {
-                case SettingValueType.Int8:
-                case SettingValueType.UInt8:
-                case SettingValueType.Int16:
-                case SettingValueType.UInt16:
-                case SettingValueType.Int32:
-                case SettingValueType.UInt32:
-                case SettingValueType.Int64:
-                case SettingValueType.UInt64:
+                case SettingValueType.Sint8Type:
+                case SettingValueType.Uint8Type:
+                case SettingValueType.Sint16Type:
+                case SettingValueType.Uint16Type:
+                case SettingValueType.Sint32Type:
+                case SettingValueType.Uint32Type:
+                case SettingValueType.Sint64Type:
+                case SettingValueType.Uint64Type:
                     return new FrmSetIntegerValue(lstSetting);
-                case SettingValueType.Bool:
+                case SettingValueType.BoolType:
                     return new FrmSetBoolValue(lstSetting);
-                case SettingValueType.Float:
+                case SettingValueType.FloatType:
                     return new FrmSetFloatValue(lstSetting);
-                case SettingValueType.String:
+                case SettingValueType.StringType:
                     return new FrmSetStringValue(lstSetting);
-                case SettingValueType.DateTime:
-                case SettingValueType.DateTimeSec:
+                case SettingValueType.DateTimeType:
+                case SettingValueType.UnixTimestamp:
                     return new FrmSetDateTimeValue(lstSetting);
-                case SettingValueType.Enum:
+                case SettingValueType.EnumType:
                     // This form takes a single setting, so only the last item in the list is
                     // edited. The same holds for Uint96, Uint16Array and both mask types.
                     return new FrmSetEnumValue(lstSetting[lstSetting.Count - 1]);
-                case SettingValueType.Uint96:
+                case SettingValueType.Uint96Type:
                     return new FrmSetUint96Value(lstSetting[lstSetting.Count - 1]);
-                case SettingValueType.Uint16Array:
+                case SettingValueType.Uint16ArrayType:
                     return new FrmSetUint16ArrayValue(lstSetting[lstSetting.Count - 1]);
-                case SettingValueType.IpAdress:
+                case SettingValueType.IpType:
                     return new FrmSetIpValue(lstSetting);
-                case SettingValueType.UInt8Mask:
+                case SettingValueType.Bit8MaskType:
                     return new FrmSetBit8MaskValue(lstSetting[lstSetting.Count - 1]);
-                case SettingValueType.UInt16Mask:
+                case SettingValueType.Bit16MaskType:
                     return new FrmSetBit16MaskValue(lstSetting[lstSetting.Count - 1]);
             }
             // Uint8Array has no multi-setting case, so a list of them gets null.

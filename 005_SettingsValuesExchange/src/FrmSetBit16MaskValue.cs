@@ -1,0 +1,194 @@
+using System.Windows.Forms;
+using System.ComponentModel;
+using System.Text;
+using System.Drawing;
+using ConfiguratorXmlData;
+using System;
+
+namespace SettingsValuesExchange
+{
+  /// <summary>
+  /// Dialog for a 16-bit mask setting, in the way of FrmSetBit8MaskValue. On OK the ushort is in
+  /// Tag.
+  /// </summary>
+  public class FrmSetBit16MaskValue : Form
+  {
+    private IContainer components = (IContainer) null;
+    private Button btnCancel;
+    private Button btnApply;
+    private Label labHelpMessage;
+    private DataGridView dgvBit16MaskValues;
+    private DataGridViewTextBoxColumn Column1;
+    private DataGridViewTextBoxColumn Column2;
+    private DataGridViewComboBoxColumn Column4;
+
+    /// <summary>
+    /// Shows sixteen rows, bits 0..15, as FrmSetBit8MaskValue shows eight. Each MaskBit.Index
+    /// must be 0..15, or the row lookup throws.
+    /// </summary>
+    public FrmSetBit16MaskValue(Setting setting)
+    {
+      this.InitializeComponent();
+      this.Text = "Присвоение значения настройки";
+      this.labHelpMessage.Text = string.Format("Задать значение для настройки \"{0}\": {1}", (object) setting.Name, (object) setting.Description);
+      for (int index = 0; index < 16; ++index)
+      {
+        DataGridViewRow row = new DataGridViewRow();
+        row.CreateCells(this.dgvBit16MaskValues);
+        row.Cells[0].Value = (object) index;
+        row.Cells[1].Value = (object) string.Empty;
+        row.Cells[2].Value = (object) "0";
+        this.dgvBit16MaskValues.Rows.Add(row);
+      }
+      foreach (MaskBit maskBit in (setting as Bit16MaskSetting).ListOfBits)
+      {
+        this.dgvBit16MaskValues.Rows[maskBit.Index].Cells[1].Value = (object) maskBit.Description;
+        // Enabled bits get a bold description.
+        if (maskBit.Enabled)
+          this.dgvBit16MaskValues.Rows[maskBit.Index].Cells[1].Style.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold);
+        if (setting.HasCurrentValue && maskBit.CurrentValue.HasValue)
+          this.dgvBit16MaskValues.Rows[maskBit.Index].Cells[2].Value = maskBit.CurrentValue.Value ? (object) "1" : (object) "0";
+        else
+          this.dgvBit16MaskValues.Rows[maskBit.Index].Cells[2].Value = (object) "0";
+      }
+      this.ActiveControl = (Control) this.dgvBit16MaskValues;
+    }
+
+    protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+    {
+      if (keyData == Keys.Escape)
+      {
+        this.DialogResult = DialogResult.Cancel;
+        this.Close();
+      }
+      if (keyData == Keys.Return)
+        this.btnApply.PerformClick();
+      return base.ProcessCmdKey(ref msg, keyData);
+    }
+
+    private void btnApply_Click(object sender, EventArgs e)
+    {
+      // No check is needed here, since every value cell holds "0" or "1".
+      this.Tag = this.ValueForSet;
+      this.DialogResult = DialogResult.OK;
+      this.Close();
+    }
+
+    public object ValueForSet
+    {
+      get
+      {
+        StringBuilder stringBuilder = new StringBuilder();
+        // Row 15 is appended first so the string reads most significant bit first, e.g. bits 0 and
+        // 8 set give "0000000100000001" = 257.
+        for (int index = 15; index >= 0; --index)
+          stringBuilder.Append(this.dgvBit16MaskValues.Rows[index].Cells[2].Value);
+        return (object) Convert.ToUInt16(stringBuilder.ToString(), 2);
+      }
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+      if (disposing && this.components != null)
+        this.components.Dispose();
+      base.Dispose(disposing);
+    }
+
+    private void InitializeComponent()
+    {
+      DataGridViewCellStyle gridViewCellStyle = new DataGridViewCellStyle();
+      this.btnApply = new Button();
+      this.btnCancel = new Button();
+      this.labHelpMessage = new Label();
+      this.dgvBit16MaskValues = new DataGridView();
+      this.Column1 = new DataGridViewTextBoxColumn();
+      this.Column2 = new DataGridViewTextBoxColumn();
+      this.Column4 = new DataGridViewComboBoxColumn();
+      ((System.ComponentModel.ISupportInitialize) this.dgvBit16MaskValues).BeginInit();
+      this.SuspendLayout();
+      this.btnApply.Font = new Font("Microsoft Sans Serif", 9.75f, FontStyle.Regular, GraphicsUnit.Point, (byte) 204);
+      this.btnApply.Location = new Point(193, 464);
+      this.btnApply.Name = "btnApply";
+      this.btnApply.Size = new Size(119, 36);
+      this.btnApply.TabIndex = 2;
+      this.btnApply.Text = "Применить";
+      this.btnApply.UseVisualStyleBackColor = true;
+      this.btnApply.Click += new EventHandler(this.btnApply_Click);
+      this.btnCancel.DialogResult = DialogResult.Cancel;
+      this.btnCancel.Font = new Font("Microsoft Sans Serif", 9.75f, FontStyle.Regular, GraphicsUnit.Point, (byte) 204);
+      this.btnCancel.Location = new Point(318, 464);
+      this.btnCancel.Name = "btnCancel";
+      this.btnCancel.Size = new Size(119, 36);
+      this.btnCancel.TabIndex = 2;
+      this.btnCancel.Text = "Отмена";
+      this.btnCancel.UseVisualStyleBackColor = true;
+      this.labHelpMessage.Font = new Font("Microsoft Sans Serif", 9.75f, FontStyle.Regular, GraphicsUnit.Point, (byte) 204);
+      this.labHelpMessage.ForeColor = SystemColors.HotTrack;
+      this.labHelpMessage.Location = new Point(13, 9);
+      this.labHelpMessage.Name = "labHelpMessage";
+      this.labHelpMessage.Size = new Size(424, 41);
+      this.labHelpMessage.TabIndex = 4;
+      this.labHelpMessage.Text = "label2";
+      this.labHelpMessage.TextAlign = ContentAlignment.MiddleCenter;
+      this.dgvBit16MaskValues.AllowUserToAddRows = false;
+      this.dgvBit16MaskValues.AllowUserToDeleteRows = false;
+      this.dgvBit16MaskValues.AllowUserToOrderColumns = true;
+      this.dgvBit16MaskValues.AllowUserToResizeColumns = false;
+      this.dgvBit16MaskValues.AllowUserToResizeRows = false;
+      this.dgvBit16MaskValues.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+      this.dgvBit16MaskValues.BackgroundColor = Color.White;
+      this.dgvBit16MaskValues.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+      this.dgvBit16MaskValues.Columns.AddRange((DataGridViewColumn) this.Column1, (DataGridViewColumn) this.Column2, (DataGridViewColumn) this.Column4);
+      gridViewCellStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
+      gridViewCellStyle.BackColor = SystemColors.Window;
+      gridViewCellStyle.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte) 204);
+      gridViewCellStyle.ForeColor = SystemColors.ControlText;
+      gridViewCellStyle.SelectionBackColor = Color.Silver;
+      gridViewCellStyle.SelectionForeColor = Color.Black;
+      gridViewCellStyle.WrapMode = DataGridViewTriState.False;
+      this.dgvBit16MaskValues.DefaultCellStyle = gridViewCellStyle;
+      this.dgvBit16MaskValues.EditMode = DataGridViewEditMode.EditOnEnter;
+      this.dgvBit16MaskValues.Location = new Point(4, 55);
+      this.dgvBit16MaskValues.Name = "dgvBit16MaskValues";
+      this.dgvBit16MaskValues.RowHeadersVisible = false;
+      this.dgvBit16MaskValues.Size = new Size(441, 397);
+      this.dgvBit16MaskValues.TabIndex = 5;
+      this.Column1.Frozen = true;
+      this.Column1.HeaderText = "Бит";
+      this.Column1.Name = "Column1";
+      this.Column1.ReadOnly = true;
+      this.Column1.SortMode = DataGridViewColumnSortMode.NotSortable;
+      this.Column1.Width = 30;
+      this.Column2.Frozen = true;
+      this.Column2.HeaderText = "Описание";
+      this.Column2.Name = "Column2";
+      this.Column2.SortMode = DataGridViewColumnSortMode.NotSortable;
+      this.Column2.Width = 270;
+      this.Column4.Frozen = true;
+      this.Column4.HeaderText = "Значение";
+      this.Column4.Items.AddRange(new object[2]
+      {
+        (object) "0",
+        (object) "1"
+      });
+      this.Column4.Name = "Column4";
+      this.AutoScaleDimensions = new SizeF(6f, 13f);
+      this.AutoScaleMode = AutoScaleMode.Font;
+      this.CancelButton = (IButtonControl) this.btnCancel;
+      this.ClientSize = new Size(449, 512);
+      this.Controls.Add((System.Windows.Forms.Control) this.dgvBit16MaskValues);
+      this.Controls.Add((System.Windows.Forms.Control) this.labHelpMessage);
+      this.Controls.Add((System.Windows.Forms.Control) this.btnApply);
+      this.Controls.Add((System.Windows.Forms.Control) this.btnCancel);
+      this.FormBorderStyle = FormBorderStyle.FixedSingle;
+      this.MaximizeBox = false;
+      this.MinimizeBox = false;
+      this.Name = "FrmSetBit16MaskValue";
+      this.ShowIcon = false;
+      this.StartPosition = FormStartPosition.CenterScreen;
+      this.Text = "1";
+      ((System.ComponentModel.ISupportInitialize) this.dgvBit16MaskValues).EndInit();
+      this.ResumeLayout(false);
+    }
+  }
+}
