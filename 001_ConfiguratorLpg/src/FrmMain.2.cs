@@ -135,7 +135,7 @@ namespace ConfiguratorLpg
             {
                 var uLpgPowerSaveFlagSett = new BoolSetting(0, modbusAddress,
                     "Принудительное включение энергосбережения", "Принудительное включение энергосбережения",
-                    SettingAccessLevel.User);
+                    SettingAccessLevel.ReadWrite);
 
                 SingleSettingWriteEntity ssWriteBoolSetting =
                     new SingleSettingWriteEntity(CommonData.AccessInstance.SerialPort, this, 1, uLpgPowerSaveFlagSett);
@@ -224,11 +224,11 @@ namespace ConfiguratorLpg
         {
             BoolSetting uchbUseSessionSett = new BoolSetting(0, sessionSetting.UseSessionModbusAddress,
                 "Использовать выход на связь " + sessionSetting.Id, "Использовать выход на связь " + sessionSetting.Id,
-                SettingAccessLevel.User);
+                SettingAccessLevel.ReadWrite);
 
             DateTimeSetting dtpSessionTimeSett = new DateTimeSetting(0, sessionSetting.TimeOfSessionModbusAddress,
                 "Время выхода на связь " + sessionSetting.Id, "Время выхода на связь " + sessionSetting.Id,
-                SettingAccessLevel.User);
+                SettingAccessLevel.ReadWrite);
 
             AddLineIntoDebugLog("Чтение настройки выхода на связь " + sessionSetting.Id);
             SetInfoMessage("Чтение настройки выхода на связь " + sessionSetting.Id);
@@ -332,11 +332,11 @@ namespace ConfiguratorLpg
         {
             BoolSetting uchbUseSessionSett = new BoolSetting(0, sessionSetting.UseSessionModbusAddress,
                 "Использовать выход на связь " + sessionSetting.Id, "Использовать выход на связь " + sessionSetting.Id,
-                SettingAccessLevel.User);
+                SettingAccessLevel.ReadWrite);
 
             DateTimeSetting dtpSessionTimeSett = new DateTimeSetting(0, sessionSetting.TimeOfSessionModbusAddress,
                 "Время выхода на связь " + sessionSetting.Id, "Время выхода на связь " + sessionSetting.Id,
-                SettingAccessLevel.User);
+                SettingAccessLevel.ReadWrite);
 
             AddLineIntoDebugLog("Запись настройки выхода на связь " + sessionSetting.Id);
             SetInfoMessage("Запись настройки выхода на связь " + sessionSetting.Id);
@@ -733,17 +733,17 @@ namespace ConfiguratorLpg
         private bool ReadSmsSetting(LpgSmsSetting smsSetting)
         {
             StringSetting tbxPhoneSetting = new StringSetting(0, smsSetting.PhoneNumberModbusAddress,
-                "Телефон " + smsSetting.Id, "Телефон " + smsSetting.Id, SettingAccessLevel.User);
+                "Телефон " + smsSetting.Id, "Телефон " + smsSetting.Id, SettingAccessLevel.ReadWrite);
             // The phone string read from the device is limited to 16 characters.
             tbxPhoneSetting.MaxLength = 16;
 
             BoolSetting uchbSendSmsSetting = new BoolSetting(0, smsSetting.OnlineSmsModbusAddress,
                 "Флаг передачи SMS при выходе на связь " + smsSetting.Id,
-                "Флаг передачи SMS при выходе на связь " + smsSetting.Id, SettingAccessLevel.User);
+                "Флаг передачи SMS при выходе на связь " + smsSetting.Id, SettingAccessLevel.ReadWrite);
 
             BoolSetting uchbSendAlarmSmsSetting = new BoolSetting(0, smsSetting.AlarmSmsModbusAddress,
                 "Флаг передачи аварийной SMS " + smsSetting.Id, "Флаг передачи аварийной SMS " + smsSetting.Id,
-                SettingAccessLevel.User);
+                SettingAccessLevel.ReadWrite);
 
             AddLineIntoDebugLog("Чтение настройки SMS " + smsSetting.Id);
             SetInfoMessage("Чтение настройки SMS " + smsSetting.Id);

@@ -34,8 +34,8 @@ namespace ConfiguratorLpg
 
             public BackgroundWorker _deviceRecognizeWorker
             {
-                get { return i; }
-                set { i = value; }
+                get { return threadWorker; }
+                set { threadWorker = value; }
             }
  
             /// <summary>
@@ -268,7 +268,7 @@ namespace ConfiguratorLpg
 
                 Setting serNumSetting = new Uint32Setting(0, modbusAddress,
                                                            "Серийный номер", "Серийный номер",
-                                                           SettingAccessLevel.UserRead);
+                                                           SettingAccessLevel.ReadOnly);
 
                 var multipeReadEntityTelemetry = new MultipleSettingsReadEntity(CommonData.AccessInstance.SerialPort,
                                                                                 this,
@@ -299,7 +299,7 @@ namespace ConfiguratorLpg
                 
                 Setting powerModeEnableSetting = new BoolSetting(0, modbusAddress,
                                                                  "Режим энергосбережения", "Режим энергосбережения",
-                                                                 SettingAccessLevel.UserWrite);
+                                                                 SettingAccessLevel.ReadWrite);
 
                 var singleSettingWriteEntity = new SingleSettingWriteEntity(CommonData.AccessInstance.SerialPort,
                                                                             this, 1,
@@ -331,7 +331,7 @@ namespace ConfiguratorLpg
                 
                 Setting powerModeEnableSetting = new BoolSetting(0, modbusAddress,
                                                                    "Режим энергосбережения", "Режим энергосбережения",
-                                                                   SettingAccessLevel.UserWrite);
+                                                                   SettingAccessLevel.ReadWrite);
 
                 var singleSettingWriteEntity = new SingleSettingWriteEntity(CommonData.AccessInstance.SerialPort,
                                                                             this, 1,
@@ -361,7 +361,7 @@ namespace ConfiguratorLpg
 
                 Setting deviceTypeSetting = new Uint16Setting(0, modbusAddress,
                                                                "Тип устройства", "Тип устройства",
-                                                               SettingAccessLevel.UserRead);
+                                                               SettingAccessLevel.ReadOnly);
                 var multipeReadEntityTelemetry = new MultipleSettingsReadEntity(CommonData.AccessInstance.SerialPort,
                                                                                 this,
                                                                                 1,
@@ -788,17 +788,17 @@ namespace ConfiguratorLpg
             var phoneNumSetting = new StringSetting(0, smsSetting.PhoneNumberModbusAddress,
                                                    @"Телефон " + smsSetting.Id,
                                                    @"Телефон " + smsSetting.Id,
-                                                    SettingAccessLevel.UserWrite) { MaxLength = 16 };
+                                                    SettingAccessLevel.ReadWrite) { MaxLength = 16 };
 
             var onlineSmsFlag = new BoolSetting(0, smsSetting.OnlineSmsModbusAddress,
                                                @"Флаг передачи SMS при выходе на связь " + smsSetting.Id,
                                                @"Флаг передачи SMS при выходе на связь " + smsSetting.Id,
-                                               SettingAccessLevel.UserWrite);
+                                               SettingAccessLevel.ReadWrite);
 
             var alarmSmsFlag = new BoolSetting(0, smsSetting.AlarmSmsModbusAddress,
                                               @"Флаг передачи аварийной SMS " + smsSetting.Id,
                                               @"Флаг передачи аварийной SMS " + smsSetting.Id,
-                                              SettingAccessLevel.UserWrite);
+                                              SettingAccessLevel.ReadWrite);
 
             AddLineIntoDebugLog("Запись настройки SMS " + smsSetting.Id);
             SetInfoMessage("Запись настройки SMS " + smsSetting.Id);

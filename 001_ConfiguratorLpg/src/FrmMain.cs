@@ -418,7 +418,7 @@ public partial class FrmMain : Form, IMainWindowInterface
             // failure.
             StringSetting stringSetting =
                  new StringSetting(0, CommonData.AccessInstance.LstLpgDevices[0].ApnModbusAddress, "Точка доступа к сети (APN)",
-                             "Точка доступа к сети (APN)", SettingAccessLevel.User) { MaxLength = 32 };
+                             "Точка доступа к сети (APN)", SettingAccessLevel.ReadWrite) { MaxLength = 32 };
 
             List<Setting> lstSettings = new List<Setting>();
             lstSettings.Add(stringSetting);
@@ -467,7 +467,7 @@ public partial class FrmMain : Form, IMainWindowInterface
             // Same pattern as ReadApnSetting, with the user register address; see the notes there.
             StringSetting stringSetting =
                  new StringSetting(0, CommonData.AccessInstance.LstLpgDevices[0].UserModbusAddress, "Пользователь",
-                             "Пользователь", SettingAccessLevel.User) { MaxLength = 32 };
+                             "Пользователь", SettingAccessLevel.ReadWrite) { MaxLength = 32 };
 
             List<Setting> lstSettings = new List<Setting>();
             lstSettings.Add(stringSetting);
@@ -512,7 +512,7 @@ public partial class FrmMain : Form, IMainWindowInterface
             // Same pattern as ReadApnSetting, with the password register address.
             StringSetting stringSetting =
                  new StringSetting(0, CommonData.AccessInstance.LstLpgDevices[0].PasswordModbusAddress, "Пароль",
-                             "Пароль", SettingAccessLevel.User) { MaxLength = 32 };
+                             "Пароль", SettingAccessLevel.ReadWrite) { MaxLength = 32 };
 
             List<Setting> lstSettings = new List<Setting>();
             lstSettings.Add(stringSetting);
@@ -558,7 +558,7 @@ public partial class FrmMain : Form, IMainWindowInterface
             // box content is passed through as entered.
             StringSetting stringSetting =
                  new StringSetting(0, CommonData.AccessInstance.LstLpgDevices[0].ApnModbusAddress, "Точка доступа к сети (APN)",
-                             "Точка доступа к сети (APN)", SettingAccessLevel.User);
+                             "Точка доступа к сети (APN)", SettingAccessLevel.ReadWrite);
 
             SingleSettingWriteEntity sswEntity = new SingleSettingWriteEntity(CommonData.AccessInstance.SerialPort, this,
                                                                              1, stringSetting);
@@ -600,7 +600,7 @@ public partial class FrmMain : Form, IMainWindowInterface
             // Same pattern as WriteApnSetting, with the user register address.
             StringSetting stringSetting =
                  new StringSetting(0, CommonData.AccessInstance.LstLpgDevices[0].UserModbusAddress, "Пользователь",
-                             "Пользователь", SettingAccessLevel.User);
+                             "Пользователь", SettingAccessLevel.ReadWrite);
 
             SingleSettingWriteEntity sswEntity = new SingleSettingWriteEntity(CommonData.AccessInstance.SerialPort, this,
                                                                              1, stringSetting);
@@ -640,7 +640,7 @@ public partial class FrmMain : Form, IMainWindowInterface
             // Same pattern as WriteApnSetting, with the password register address.
             StringSetting stringSetting =
                  new StringSetting(0, CommonData.AccessInstance.LstLpgDevices[0].PasswordModbusAddress, "Пароль",
-                             "Пароль", SettingAccessLevel.User);
+                             "Пароль", SettingAccessLevel.ReadWrite);
 
             SingleSettingWriteEntity sswEntity = new SingleSettingWriteEntity(CommonData.AccessInstance.SerialPort, this,
                                                                              1, stringSetting);
