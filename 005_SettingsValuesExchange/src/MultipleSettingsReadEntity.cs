@@ -57,8 +57,11 @@ namespace SettingsValuesExchange
             // reach the window. Other UI events can also run during this wait.
             _worker.RunWorkerAsync();
             //ожидание завершения выполнения записи, чтобы избежать дэдлока с окном и блокировкой ресурса
+            // Only a window's thread pumps: called from a worker thread (the wizard's recognition),
+            // the completion needs no pumping, and pumping there takes the window thread's X11
+            // events under Mono, which hangs a scrolling log box.
             while (_worker.IsBusy)
-                Application.DoEvents();
+                if (SynchronizationContext.Current is WindowsFormsSynchronizationContext) Application.DoEvents(); else Thread.Sleep(1);
         }
 
 

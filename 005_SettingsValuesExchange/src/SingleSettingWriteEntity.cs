@@ -50,9 +50,10 @@ namespace SettingsValuesExchange
             _worker.RunWorkerAsync();
             // IsBusy clears only after the completion is posted back to the calling thread. On the
             // UI thread the loop must pump messages, or it would never end and no progress would
-            // be logged.
+            // be logged. A worker thread's caller only waits: pumping there takes the window
+            // thread's X11 events under Mono, which hangs a scrolling log box.
             while (_worker.IsBusy)
-                System.Windows.Forms.Application.DoEvents();
+                if (SynchronizationContext.Current is System.Windows.Forms.WindowsFormsSynchronizationContext) System.Windows.Forms.Application.DoEvents(); else Thread.Sleep(1);
 
             _mainWindow.DisplaySettingCurrentValue(_setting, _writeResult);
             return _writeResult;

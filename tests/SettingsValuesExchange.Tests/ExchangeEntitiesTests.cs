@@ -84,7 +84,7 @@ namespace SettingsValuesExchange.Tests
             var arrayRead = (Uint16ArraySetting)array.Copy();
             Read(_unit, 1, apn, powerSaving, deviceType, serialNumber, session, arrayRead);
 
-            Assert.Equal("internet", apn.CurrentValue);
+            Assert.Equal("m2m.beeline.ru", apn.CurrentValue);
             Assert.Equal(true, powerSaving.CurrentValue);
             Assert.Equal((ushort)0x0107, deviceType.CurrentValue);
             Assert.Equal(123456u, serialNumber.CurrentValue);
