@@ -120,29 +120,23 @@ namespace ConfiguratorLpg.Tests
         /// </summary>
         public void Read(params Setting[] settings)
         {
-            var port = CommonData.AccessInstance.SerialPort;
-            bool own = port == null || !port.IsOpen;
-            if (own)
-            {
-                port = new SerialPort("/dev/ttyUSB0") { BaudRate = 57600 };
-                port.Open();
-            }
-            new MultipleSettingsReadEntity(port, Form, 1, settings.ToList()).GetSettingsValue();
-            if (own) port.Close();
+            OnPort(port => { new MultipleSettingsReadEntity(port, Form, 1, settings.ToList()).GetSettingsValue(); return true; });
         }
 
         public bool Write(Setting setting, object value)
         {
+            return OnPort(port => new SingleSettingWriteEntity(port, Form, 1, setting).WriteSettingValue(value));
+        }
+
+        private static bool OnPort(Func<SerialPort, bool> exchange)
+        {
             var port = CommonData.AccessInstance.SerialPort;
-            bool own = port == null || !port.IsOpen;
-            if (own)
+            if (port != null && port.IsOpen) return exchange(port);
+            using (port = new SerialPort("/dev/ttyUSB0") { BaudRate = 57600 })
             {
-                port = new SerialPort("/dev/ttyUSB0") { BaudRate = 57600 };
                 port.Open();
+                return exchange(port);
             }
-            bool written = new SingleSettingWriteEntity(port, Form, 1, setting).WriteSettingValue(value);
-            if (own) port.Close();
-            return written;
         }
 
         public void Dispose()
