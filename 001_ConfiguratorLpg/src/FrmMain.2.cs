@@ -21,15 +21,16 @@ namespace ConfiguratorLpg
         /// </summary>
         private void ClearSessionSettingsValue()
         {
-            foreach (Control control in tabControlMain.Controls)
+            foreach (Control control in tpgSessionSettings.Controls)
             {
                 // Hidden rows are skipped, so slots the device does not have keep whatever they
-                // already hold.
+                // already hold. The page must be shown, or every row reads as hidden.
                 if (!control.Visible) continue;
 
                 if (control.Name.Contains("dtpSessionTime"))
                 {
-                    (control as DateTimePicker).Value = new DateTime(1, 1, 1, 0, 0, 0);
+                    // The earliest value the picker takes, at 00:00.
+                    (control as DateTimePicker).Value = DateTimePicker.MinimumDateTime;
                 }
                 else if (control.Name.Contains("bchbUseSession"))
                 {
@@ -417,9 +418,10 @@ namespace ConfiguratorLpg
                 SetInfoMessage("Чтение настроек соединения успешно.");
             }
             // The flag is reset before the operator index is chosen from the values just read, so
-            // that selection reflects the device and not a user edit.
+            // that selection reflects the device and not a user edit, and re-armed after it.
             _changeOPeratorSettings = false;
             cbxTelecomOperator.SelectedIndex = GetOperatorIndex(tbxApn.Text, tbxUser.Text, tbxPassword.Text);
+            _changeOPeratorSettings = true;
         }
 
         /// <summary>
@@ -440,13 +442,13 @@ namespace ConfiguratorLpg
         private void btnGoToSessionSettings_Click(object sender, EventArgs e)
         {
             // Numbers are checked first so nothing is written while any phone field is invalid.
-            // SMS settings are written before the session settings are read and their tab is
-            // shown.
+            // SMS settings are written, then the session tab is shown and its settings are read,
+            // so the page is visible while the read clears and fills its rows.
             if (!CheckPhones()) return;
 
             WriteSmsSettings();
-            ReadSessionSettings();
             tabControlMain.SelectTab(tpgSessionSettings);
+            ReadSessionSettings();
         }
 
         /// <summary>

@@ -123,8 +123,8 @@ namespace ConfiguratorLpg
             }
 
             /// <summary>
-            /// Runs only when _isFinalExit is false. Order matters: the worker is asked to stop,
-            /// then power saving is written back while the port is still open, and only then is the
+            /// Runs only when _isFinalExit is false. Order matters: the worker is stopped, then
+            /// power saving is written back while the port is still open, and only then is the
             /// port closed. When identification was skipped and no port was opened, nothing is
             /// written.
             /// </summary>
@@ -149,7 +149,8 @@ namespace ConfiguratorLpg
                         
                         if (MessageBox.Show(question, "", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                         {
-                            // CancelAsync only requests a stop and does not wait for the worker.
+                            // Returns once the worker's pass has ended, so the writes below have
+                            // the port to themselves.
                             StopDeviceIdentification();
 
 
@@ -399,13 +400,21 @@ namespace ConfiguratorLpg
             }
 
             /// <summary>
-            /// Safe to call when identification never started or has already finished.
+            /// Safe to call when identification never started or has already finished. CancelAsync
+            /// only requests a stop, so this waits, pumping messages for the worker's completion,
+            /// until the pass under way has left the port.
             /// </summary>
             private void StopDeviceIdentification()
             {
                 if (_deviceRecognizeWorker != null && _deviceRecognizeWorker.IsBusy)
                 {
                     _deviceRecognizeWorker.CancelAsync();
+
+                    while (_deviceRecognizeWorker.IsBusy)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(10);
+                    }
                 }
             }
 
@@ -662,6 +671,7 @@ namespace ConfiguratorLpg
                             // installer runs instead of showing as frozen.
                             Hide();
                             installProcess.WaitForExit();
+                            installProcess.Dispose();
                             Show();
 
                             SetInfoMessage("Завершена работа с процессом установки драйверов.");
@@ -1029,8 +1039,10 @@ namespace ConfiguratorLpg
             private void pictureBox_MouseClick(object sender, MouseEventArgs e)
             {
                 // Shown modally, so the wizard waits until the enlarged picture is closed.
-                var frmPicture = new FrmPicture(sender as PictureBox);
-                frmPicture.ShowDialog();
+                using (var frmPicture = new FrmPicture(sender as PictureBox))
+                {
+                    frmPicture.ShowDialog();
+                }
             }
 
         #endregion

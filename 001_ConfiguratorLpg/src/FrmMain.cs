@@ -199,10 +199,11 @@ public partial class FrmMain : Form, IMainWindowInterface
 
     private void cbxTelecomOperator_SelectedIndexChanged(object sender, EventArgs e)
     {
-        // The flag swallows exactly one change event and then re-arms itself.
-        // btnFollowToConfiguration clears it just before setting SelectedIndex from the values
-        // read off the device. Without this, that assignment would overwrite those values with the
-        // preset texts, or blank them for index 4.
+        // The flag swallows the one change event of the assignment that follows clearing it, and
+        // then re-arms itself. btnFollowToConfiguration clears it just before setting SelectedIndex
+        // from the values read off the device, and re-arms it after, as an unchanged index raises
+        // no event. Without this, that assignment would overwrite those values with the preset
+        // texts, or blank them for index 4.
         if (_changeOPeratorSettings == false)
         {
             _changeOPeratorSettings = true;
@@ -277,6 +278,7 @@ public partial class FrmMain : Form, IMainWindowInterface
         // Values that match no preset give index 0, which makes the user pick an operator before
         // moving on.
         cbxTelecomOperator.SelectedIndex = GetOperatorIndex(tbxApn.Text, tbxUser.Text, tbxPassword.Text);
+        _changeOPeratorSettings = true;
     }
 
     private void btnUpdateConnectionSettings_Click(object sender, EventArgs e)

@@ -108,9 +108,13 @@ namespace ConfiguratorLpg.Tests
                 finally
                 {
                     wizard.Get<TabControl>("tabControlMain").SelectedIndex = 0;
+                    wizard.Answers[""] = DialogResult.Yes;
                     wizard.Form.Close();
+                    // Closing waits for the worker's pass, so it is off the port once Close returns.
+                    bool busyAfterClose = wizard.Form._deviceRecognizeWorker.IsBusy;
                     Wizard.Pump(1500);
                     Assert.True(wizard.Write(deviceType, (ushort)0x0107));
+                    Assert.False(busyAfterClose);
                 }
             }
         }
@@ -156,6 +160,18 @@ namespace ConfiguratorLpg.Tests
                 wizard.Click("btnApplySettings");
                 wizard.Read(apnInUnit);
                 Assert.Equal("m2m.beeline.ru", apnInUnit.CurrentValue);
+
+                // A repeat visit whose values give the operator already chosen leaves the next
+                // choice in force: from the identification page, and back from the SMS page.
+                wizard.Get<TabControl>("tabControlMain").SelectedTab = wizard.Get<TabPage>("tpgIdentification");
+                wizard.Click("btnFollowToConfiguration");
+                operators.SelectedIndex = 3;
+                Assert.Equal("public.mc", apn.Text);
+                operators.SelectedIndex = 1;
+                wizard.Click("btnGoToSmsSettings");
+                wizard.Click("btnBackToConnectionSettings");
+                operators.SelectedIndex = 3;
+                Assert.Equal("public.mc", apn.Text);
             }
         }
 
