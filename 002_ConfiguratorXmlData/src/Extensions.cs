@@ -30,7 +30,7 @@ namespace ConfiguratorXmlData
     // Возвращаемое значение byte = константа
     public static byte ConvertBitStringIntoByteInBackOrder(this string bitString, int startIndex, int length)
     {
-      if (startIndex < bitString.Length || startIndex + length < bitString.Length)
+      if (startIndex < bitString.Length && startIndex + length <= bitString.Length)
       {
         byte result = 0;
 

@@ -84,8 +84,9 @@ namespace ConfiguratorXmlData
         /// </summary>
         public bool HasCurrentValue
         {
-            // Always true after construction; the received-values flag shows whether data arrived.
-            get { return _ushortCurrentValues != null; }
+            // The array exists from construction on, so the received-values flag tells whether data
+            // arrived.
+            get { return _hasValues; }
         }
 
         /// <summary>

@@ -84,10 +84,9 @@ namespace ConfiguratorXmlData
         /// </summary>
         public bool HasCurrentValue
         {
-            // Always true after construction, because the array is created in the constructor and
-            // Length never sets it to null; use the received-values flag to tell whether data
-            // arrived.
-            get { return _byteCurrentValues != null; }
+            // The array is created in the constructor and Length never sets it to null, so the
+            // received-values flag tells whether data arrived.
+            get { return _hasValues; }
         }
 
         /// <summary>

@@ -203,7 +203,7 @@ namespace SettingsValuesExchange.Tests
             Form form = new FrmSetUint8ArrayValue(bytes);
             form.Show();
             var grid = Find<DataGridView>(form, "dgvValues");
-            Assert.Equal("00", grid.Rows[0].Cells["colValue"].Value);
+            Assert.Equal("", grid.Rows[0].Cells["colValue"].Value);
             grid.Rows[0].Cells["colValue"].Value = "0A";
             grid.Rows[1].Cells["colValue"].Value = "FF";
             grid.Rows[2].Cells["colValue"].Value = "10";
