@@ -103,8 +103,8 @@ namespace ModbusRtuDriver
         /// <param name="lstBool">Список со значениями флагов</param>
         public static List<byte> GetBytesForModbusCommand(this List<bool> lstBool)
         {
-            // Ten flags give 2 bytes. Eight flags also give 2, the second one all zero.
-            int bytesNeeded = (byte)(lstBool.Count / 8) + 1;  // всегда на один байт больше необходимого, даже если кол-во регистров кратно восьми
+            // Ten flags give 2 bytes, eight give 1.
+            int bytesNeeded = (byte)((lstBool.Count + 7) / 8);  // по байту на каждые восемь флагов, последний неполный дополняется нулями
 
             var actualBoolArray = new bool[8 * bytesNeeded];
             int index = 0;

@@ -162,7 +162,8 @@ namespace ModbusRtuDriver
                 crch = (byte)(CRCTable[index] >> 8);
             }
 
-            var res = new byte[] { crch, crcl };
+            // BitConverter reads the first byte as the low one.
+            var res = new byte[] { crcl, crch };
 
             return BitConverter.ToUInt16(res, 0);
         }

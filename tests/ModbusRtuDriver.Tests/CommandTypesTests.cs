@@ -103,6 +103,11 @@ namespace ModbusRtuDriver.Tests
             var answer = new byte[] { 0x01, 0x0F, 0x00, 0x20, 0x00, 0x03, 0x14, 0x00 };
             Assert.True(command.ValidateAnswer(answer));
             Assert.False(command.ValidateAnswer(Corrupt(answer, 7)));
+
+            // Eight coils fill one byte exactly: the byte count is 1.
+            command = new WriteMultipleCoilCommand(1, 0x0020);
+            for (int i = 0; i < 8; i++) command.AddValue(true);
+            Assert.Equal(new byte[] { 0x01, 0x0F, 0x00, 0x20, 0x00, 0x08, 0x01, 0xFF, 0x3F, 0x12 }, command.GetMessageBytes());
         }
 
         [Fact]

@@ -72,9 +72,10 @@ namespace ModbusRtuDriver.CommandTypes
             commandBodyList.Add(StartingAddress.GetLoByte());  // правый байт адреса первого флага
             commandBodyList.Add(QuantityOfCoils.GetHiByte());  // количество флагов для записи левого байта
             commandBodyList.Add(QuantityOfCoils.GetLoByte());  // количество флагов для записи правого байта
-            // This uses the same count / 8 + 1 as GetBytesForModbusCommand, so the byte count
-            // always equals the number of data bytes that follow. For example, 10 coils give 2.
-            commandBodyList.Add((byte)(QuantityOfCoils / 8 + 1));  // Byte count
+            // This uses the same (count + 7) / 8 as GetBytesForModbusCommand, so the byte count
+            // always equals the number of data bytes that follow. For example, 10 coils give 2 and
+            // 8 give 1.
+            commandBodyList.Add((byte)((QuantityOfCoils + 7) / 8));  // Byte count
             commandBodyList.AddRange(commandBody);
 
             return commandBodyList;
