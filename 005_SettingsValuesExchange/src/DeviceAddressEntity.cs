@@ -70,7 +70,7 @@ namespace SettingsValuesExchange
 
 
                     _worker.ReportProgress((int)WorkerReportID.LogComExchange,
-                        new ComLogArguments(LogEntryType.WriteIntoCom, readCoilstCommand.GetMessageString(EncodingType.Hex,""),
+                        new ComLogArguments(LogEntryType.WriteIntoCom, readCoilstCommand.GetMessageString(EncodingType.Ascii),
                                             readCoilstCommand.GetMessageString(),
                                             "Запрос на чтение адреса устройства \"" + _deviceName+"\"", false));
 
@@ -98,7 +98,7 @@ namespace SettingsValuesExchange
 
                                 _worker.ReportProgress((int)WorkerReportID.LogComExchange,
                                      new ComLogArguments(LogEntryType.ReadFromCom,
-                                                         readingBytes.ConvertBytesIntoString("", EncodingType.Hex), readingBytes.ConvertBytesIntoString(" ", EncodingType.Ascii),
+                                                         readingBytes.ConvertBytesIntoString(" ", EncodingType.Ascii), readingBytes.ConvertBytesIntoString("", EncodingType.Hex),
                                                          "Чтение адреса устройства успешно: " + loByte , false));
 
                                 // This is the only place a value is assigned, so every other path
@@ -112,7 +112,7 @@ namespace SettingsValuesExchange
 
                                 _worker.ReportProgress((int)WorkerReportID.LogComExchange,
                                      new ComLogArguments(LogEntryType.ReadFromCom,
-                                                         readingBytes.ConvertBytesIntoString("", EncodingType.Hex), readingBytes.ConvertBytesIntoString(" ", EncodingType.Ascii),
+                                                         readingBytes.ConvertBytesIntoString(" ", EncodingType.Ascii), readingBytes.ConvertBytesIntoString("", EncodingType.Hex),
                                                          "Ответ не соответствует команде", true));
 
                                 // Leaving the loop here falls through to the failure message

@@ -122,8 +122,9 @@ TuneForm(lstSettings[0]);
 }
 private void TuneForm(Setting setting)
 {
-// The setting must be an IntSetting; otherwise the as-cast yields null and this throws.
-_valueDisplayFormat = (setting as IntSetting).ValueDisplayFormat;
+// The setting must be an IntSetting; otherwise the as-cast yields null and this throws. A real
+// value is entered and parsed in decimal, whatever the display format.
+_valueDisplayFormat = _setRealValue ? ValueDisplayFormat.Dec : (setting as IntSetting).ValueDisplayFormat;
 _bytesAmount = (setting as IntSetting).BytesAmount;
 _signed = (setting as IntSetting).Signed;
 string strDecValue;
@@ -193,8 +194,8 @@ return base.ProcessCmdKey(ref msg, keyData);
 }
 
 /// <summary>
-/// Only decimal text is checked here. A failed check shows a message and returns before Tag or
-/// DialogResult is set.
+/// Decimal text is checked here, hex and binary text where it is parsed. A failed check shows a
+/// message and returns before Tag or DialogResult is set.
 /// </summary>
 private void btnApply_Click(object sender, EventArgs e)
 {
@@ -213,6 +214,8 @@ case SettingValueType.Sint64Type: long vs64; if (!long.TryParse(tbxValue.Text, o
 default: break;
 }
 }
+try
+{
 switch (_valueType)
 {
 case SettingValueType.Uint8Type: Tag = (byte)ValueForSet; break;
@@ -226,6 +229,13 @@ case SettingValueType.Sint16Type: short s16 = (short)ValueForSet; Tag = s16.GetL
 case SettingValueType.Sint32Type: Tag = (int)ValueForSet; break;
 case SettingValueType.Sint64Type: Tag = (long)ValueForSet; break;
 default: break;
+}
+}
+catch (Exception)
+{
+// Empty hex or binary text does not parse.
+MessageBox.Show("Недопустимое значение.");
+return;
 }
 DialogResult = DialogResult.OK;
 Close();

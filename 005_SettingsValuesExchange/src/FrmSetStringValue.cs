@@ -59,7 +59,7 @@ private void TuneForm(Setting setting)
 tbxValue.Text = (setting as StringSetting).StringCurrentValue;
 _maxStringLength = (setting as StringSetting).MaxLength;
 if (setting.HasCurrentValue) tbxValue.Text = setting.StringCurrentValue;
-else tbxValue.Text = "0";
+else tbxValue.Text = string.Empty;
 ActiveControl = tbxValue;
 // All text is selected so that typing replaces it.
 tbxValue.Select(0, tbxValue.Text.Length);
@@ -96,7 +96,7 @@ Close();
 private void btnInsertCurrentDateTime_Click(object sender, EventArgs e)
 {
 // Invariant culture keeps the month abbreviation the same whatever the UI language.
-tbxValue.Text = System.DateTime.Now.ToString("MMM dd yyy hh:mm:ss", CultureInfo.InvariantCulture);
+tbxValue.Text = System.DateTime.Now.ToString("MMM dd yyy HH:mm:ss", CultureInfo.InvariantCulture);
 }
 
 private bool CheckResult()

@@ -40,7 +40,9 @@ namespace SettingsValuesExchange
         this.dgvValues.EditingControlShowing += (DataGridViewEditingControlShowingEventHandler) ((sender, args) =>
         {
           DataGridViewTextBoxEditingControl control = (DataGridViewTextBoxEditingControl) args.Control;
-          control.KeyPress += new KeyPressEventHandler(this.dataGridViewTextBox_KeyPress);
+          // The editing control is reused from cell to cell: the handler is taken off before it
+          // is put on, so it runs once per key.
+          control.KeyPress -= new KeyPressEventHandler(this.dataGridViewTextBox_KeyPress);
           args.Control.KeyPress += new KeyPressEventHandler(this.dataGridViewTextBox_KeyPress);
         });
         if ((setting as Uint16ArraySetting).HasCurrentValue)

@@ -44,6 +44,9 @@ namespace SettingsValuesExchange
         this.dgvValues.EditingControlShowing += (DataGridViewEditingControlShowingEventHandler) ((sender, args) =>
         {
           DataGridViewTextBoxEditingControl control = (DataGridViewTextBoxEditingControl) args.Control;
+          // The editing control is reused from cell to cell: the handler is taken off before it
+          // is put on, so it runs once per key.
+          control.KeyPress -= new KeyPressEventHandler(this.dataGridViewTextBox_KeyPress);
           control.KeyPress += new KeyPressEventHandler(this.dataGridViewTextBox_KeyPress);
         });
         if ((setting as Uint8ArraySetting).HasCurrentValue)

@@ -56,7 +56,8 @@ namespace SettingsValuesExchange
                 case SettingValueType.IpType:
                     return new ReadInputRegistersCommand(slaveId, setting.ModbusAddress, 2);
                 case SettingValueType.DateTimeType:
-                    return new ReadInputRegistersCommand(slaveId, setting.ModbusAddress, 3);
+                    // 32 packed bits, as WriteCommandsManager writes them: two registers.
+                    return new ReadInputRegistersCommand(slaveId, setting.ModbusAddress, 2);
                 case SettingValueType.Uint16ArrayType:
                     // The whole array is requested in one command, and Length is cast to ushort. A
                     // length above 65535 would wrap around.

@@ -206,6 +206,9 @@ namespace SettingsValuesExchange
 
                 var readCommand = new ReadInputRegistersCommand(slaveId, _registerAddress, 1);
                 byte[] readbytes = readCommand.GetMessageBytes();
+                // Bytes left from an earlier probe, such as an answer that came after its wait,
+                // would keep the count below from ever matching.
+                port.DiscardInBuffer();
                 port.Write(readbytes, 0, readbytes.Length);
 
 

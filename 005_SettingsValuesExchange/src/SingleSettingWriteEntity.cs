@@ -196,14 +196,14 @@ namespace SettingsValuesExchange
 
         /// <summary>
         /// _valueForWrite must be a ushort[] with at least stopIndex + 1 elements. Otherwise the
-        /// cast or the indexing throws, and the chunk reports false.
+        /// cast gives null and the indexing throws, and the chunk reports false.
         /// </summary>
         private bool SetPartOfArray16Setting(ref Uint16ArraySetting arraySetting, ushort startIndex, ushort stopIndex)
         {
             // The port is not reopened here. The caller has already opened it.
             if (!_com.IsOpen) return false;
 
-            var valueForWrite = (ushort[])_valueForWrite;
+            var valueForWrite = _valueForWrite as ushort[];
             bool writeResult = false;
 
             try
@@ -305,7 +305,7 @@ namespace SettingsValuesExchange
         {
             if (!_com.IsOpen) return false;
 
-            var valueForWrite = (byte[])_valueForWrite;
+            var valueForWrite = _valueForWrite as byte[];
             bool writeResult = false;
 
             try

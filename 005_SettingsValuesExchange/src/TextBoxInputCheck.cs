@@ -133,8 +133,8 @@ namespace SettingsValuesExchange
 
             char ch = e.KeyChar;
 
-            // Only 0 and 1 pass this check.
-            if (ch != '0' && ch != '1')
+            // Only 0, 1 and backspace pass this check.
+            if (ch != '0' && ch != '1' && ch != 8)
                 valid = true;
 
             if (textBox.SelectedText.Length > 0 && valid == false)

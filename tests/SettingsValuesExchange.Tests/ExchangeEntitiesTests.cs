@@ -270,6 +270,11 @@ namespace SettingsValuesExchange.Tests
         [Fact]
         public void RecognizeFindsTheUnitOnItsPort()
         {
+            // An answer left unread on the port, as one that came after its wait, must not hide the
+            // unit from the probe that follows.
+            var late = new ReadInputRegistersCommand(1, 0xE022, 2).GetMessageBytes();
+            _unit.Port.Write(late, 0, late.Length);
+            Thread.Sleep(50);
             // The scan opens every listed port itself (here /dev/ttyS0 too) before the wizard does.
             _unit.Port.Close();
             int attempts = RecognizeDeviceEntity.RecognizeReadAttempts, timeout = RecognizeDeviceEntity.RecognizeReadTimeout;

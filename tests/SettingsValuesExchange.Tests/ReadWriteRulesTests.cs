@@ -36,6 +36,15 @@ namespace SettingsValuesExchange.Tests
         }
 
         [Fact]
+        public void ArrayWriteOfAValueOfAnotherTypeFails()
+        {
+            var words = Build(SettingValueType.Uint16ArrayType, 0x2040);
+            var bytes = Build(SettingValueType.Uint8ArrayType, 0x2080);
+            Assert.False(new SingleSettingWriteEntity(_unit.Port, _unit, 1, words).WriteSettingValue(5));
+            Assert.False(new SingleSettingWriteEntity(_unit.Port, _unit, 1, bytes).WriteSettingValue(new ushort[1]));
+        }
+
+        [Fact]
         public void AnswerWithAFlippedByteIsRefused()
         {
             var manager = new ReadCommandsManager();

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using System.Numerics;
 using System.Reflection;
 using System.Windows.Forms;
@@ -35,6 +37,28 @@ namespace SettingsValuesExchange.Tests
             else Find<Button>(form, "btnApply").PerformClick();
             Assert.Equal(DialogResult.OK, form.DialogResult);
             return form.Tag;
+        }
+
+        /// <summary>
+        /// Runs what may show message boxes, answers each with OK, and gives their texts.
+        /// </summary>
+        private static List<string> Answering(Action action)
+        {
+            var texts = new List<string>();
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
+                    {
+                        texts.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+                        box.DialogResult = DialogResult.OK;
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            return texts;
         }
 
         private static readonly Dictionary<SettingValueType, Type> DialogOfType = new Dictionary<SettingValueType, Type>
@@ -104,6 +128,23 @@ namespace SettingsValuesExchange.Tests
             Assert.NotNull(Find<Button>(form, "btnClearRealValue").Image);
             Find<TextBox>(form, "tbxValue").Text = "01F2";
             Assert.Equal((ushort)0x1F2, Apply(form));
+
+            // A real value is decimal whatever the display format.
+            form = new FrmSetIntegerValue(setting, true);
+            form.Show();
+            Find<TextBox>(form, "tbxValue").Text = "10";
+            Assert.Equal((ushort)10, Apply(form));
+
+            // An emptied binary box is refused with a message; backspace deletes a typed bit.
+            setting.ValueDisplayFormat = ValueDisplayFormat.Bin;
+            form = new FrmSetIntegerValue(setting);
+            form.Show();
+            Find<TextBox>(form, "tbxValue").Text = "";
+            Assert.Equal(new[] { "Недопустимое значение." }, Answering(() => Find<Button>(form, "btnApply").PerformClick()));
+            Assert.Equal(DialogResult.None, form.DialogResult);
+            var backspace = new KeyPressEventArgs('\b');
+            TextBoxInputCheck.CheckBinaryInput(new TextBox { Text = "101" }, backspace, 16);
+            Assert.False(backspace.Handled);
         }
 
         [Fact]
@@ -131,6 +172,12 @@ namespace SettingsValuesExchange.Tests
             form.Show();
             Find<TextBox>(form, "tbxValue").Text = "internet";
             Assert.Equal("internet", Apply(form));
+
+            // The current time goes in on the 24-hour clock.
+            form = new FrmSetStringValue(Build(SettingValueType.StringType));
+            form.Show();
+            Find<Button>(form, "btnInsertCurrentDateTime").PerformClick();
+            Assert.Equal(DateTime.Now.ToString("MMM dd yyy HH", CultureInfo.InvariantCulture), Find<TextBox>(form, "tbxValue").Text.Substring(0, 14));
         }
 
         [Fact]
