@@ -129,9 +129,9 @@ _bytesAmount = (setting as IntSetting).BytesAmount;
 _signed = (setting as IntSetting).Signed;
 string strDecValue;
 
-// In real-value mode the decimal key filter and an empty prefix label are used, whatever the
-// display format.
-if (_valueDisplayFormat == ValueDisplayFormat.Dec || _setRealValue)
+// Real values take this branch too, their format being Dec: the decimal key filter and an empty
+// prefix label.
+if (_valueDisplayFormat == ValueDisplayFormat.Dec)
 {
 lab0x.Text = string.Empty;
 tbxValue.KeyPress += (sender, args) => TextBoxInputCheck.CheckInput(sender as TextBox, args, _signed ? InputValueType.Int : InputValueType.UnsignedInt);
