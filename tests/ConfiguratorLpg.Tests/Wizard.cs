@@ -35,10 +35,10 @@ namespace ConfiguratorLpg.Tests
 
         static Wizard()
         {
-            // tests/ConfiguratorLpg.Tests/bin/<configuration>/net48 -> 001_ConfiguratorLpg/bin/<configuration>/net48
+            // tests/ConfiguratorLpg.Tests/bin/<configuration>/net48 -> ConfiguratorLpg/bin/<configuration>/net48
             var output = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'));
             Environment.CurrentDirectory = Path.Combine(output.Parent.Parent.Parent.Parent.Parent.FullName,
-                "001_ConfiguratorLpg", "bin", output.Parent.Name, output.Name);
+                "ConfiguratorLpg", "bin", output.Parent.Name, output.Name);
         }
 
         public Wizard(bool debugMode = false, bool keepTextLog = false, string deviceFile = "LpgDevices.xml")
