@@ -13,7 +13,7 @@ namespace ConfiguratorLpg
         /// </summary>
         /// <param name="log">Текст ошибки чтения реестра; пустой, если ошибки не было</param>
         /// <returns>Имя порта или null, если порт не найден</returns>
-        public static string GetComPorNametWithDevice(out string log)
+        public static string GetComPortNameWithDevice(out string log)
         {
             log = string.Empty;
 

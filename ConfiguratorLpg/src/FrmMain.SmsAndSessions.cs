@@ -293,25 +293,24 @@ namespace ConfiguratorLpg
             AddLineIntoDebugLog("Запись настроек выхода на связь...");
             SetInfoMessage("Запись настроек выхода на связь...");
 
-            // Despite its name, this counter goes up each time a session is written successfully,
-            // so zero means nothing was written and a count equal to the list size means
-            // everything was.
-            int errorCount = 0;
+            // Zero means nothing was written and a count equal to the list size means everything
+            // was.
+            int successCount = 0;
 
             foreach (LpgSessionSetting lpgSessionSettingItem in CommonData.AccessInstance.LstLpgDevices[0]
                 .LstSessionsSettings)
             {
                 if (WriteSessionSetting(lpgSessionSettingItem))
-                    errorCount++;
+                    successCount++;
             }
 
-            if (errorCount == 0)
+            if (successCount == 0)
             {
                 AddLineIntoDebugLog("Не удалось записать настройки выхода на связь.");
                 SetInfoMessage("Не удалось записать настройки выхода на связь.");
                 MessageBox.Show("Не удалось записать настройки выхода на связь.");
             }
-            else if (errorCount == CommonData.AccessInstance.LstLpgDevices[0].LstSessionsSettings.Count)
+            else if (successCount == CommonData.AccessInstance.LstLpgDevices[0].LstSessionsSettings.Count)
             {
                 AddLineIntoDebugLog("Все настройки выхода на связь успешно записаны.");
                 SetInfoMessage("Все настройки выхода на связь успешно записаны.");
@@ -419,9 +418,9 @@ namespace ConfiguratorLpg
             }
             // The flag is reset before the operator index is chosen from the values just read, so
             // that selection reflects the device and not a user edit, and re-armed after it.
-            _changeOPeratorSettings = false;
+            _changeOperatorSettings = false;
             cbxTelecomOperator.SelectedIndex = GetOperatorIndex(tbxApn.Text, tbxUser.Text, tbxPassword.Text);
-            _changeOPeratorSettings = true;
+            _changeOperatorSettings = true;
         }
 
         /// <summary>
@@ -814,23 +813,22 @@ namespace ConfiguratorLpg
             AddLineIntoDebugLog("Запись настроек SMS...");
             SetInfoMessage("Запись настроек SMS...");
 
-            // Despite its name, this counter goes up on each successful write, so zero means no
-            // slot was written and a count equal to the list size means all were.
-            int errorCount = 0;
+            // Zero means no slot was written and a count equal to the list size means all were.
+            int successCount = 0;
 
             foreach (LpgSmsSetting lpgSmsSettingItem in CommonData.AccessInstance.LstLpgDevices[0].LstSmsSettings)
             {
                 if (WriteSmsSetting(lpgSmsSettingItem))
-                    errorCount++;
+                    successCount++;
             }
 
-            if (errorCount == 0)
+            if (successCount == 0)
             {
                 AddLineIntoDebugLog("Не удалось записать настройки SMS.");
                 SetInfoMessage("Не удалось записать настройки SMS.");
                 MessageBox.Show("Не удалось записать настройки  SMS.");
             }
-            else if (errorCount == CommonData.AccessInstance.LstLpgDevices[0].LstSmsSettings.Count)
+            else if (successCount == CommonData.AccessInstance.LstLpgDevices[0].LstSmsSettings.Count)
             {
                 AddLineIntoDebugLog("Все настройки SMS успешно записаны.");
                 SetInfoMessage("Все настройки SMS успешно записаны.");

@@ -24,7 +24,7 @@ namespace ConfiguratorLpg
             /// Флаг, показывающий, что мы меняем данные сесиий операторов сами 
             /// (при выборе в комбо боксе оператора, чтобы не было зацикленности)
             /// </summary>
-            private bool _changeOPeratorSettings = true;
+            private bool _changeOperatorSettings = true;
 
             /// <summary>
             /// Флаг, устанавливаемый при отправке данных устройству, 
@@ -214,7 +214,7 @@ namespace ConfiguratorLpg
             {
                 _deviceRecognizeWorker.ReportProgress(0, @"Определяется порт, к которому подключено устройство.");
                 string comNameLog; 
-                string comName = ComPortsCheck.GetComPorNametWithDevice(out comNameLog);
+                string comName = ComPortsCheck.GetComPortNameWithDevice(out comNameLog);
 
                 if (!string.IsNullOrEmpty(comNameLog))
                 {

@@ -204,9 +204,9 @@ public partial class FrmMain : Form, IMainWindowInterface
         // from the values read off the device, and re-arms it after, as an unchanged index raises
         // no event. Without this, that assignment would overwrite those values with the preset
         // texts, or blank them for index 4.
-        if (_changeOPeratorSettings == false)
+        if (_changeOperatorSettings == false)
         {
-            _changeOPeratorSettings = true;
+            _changeOperatorSettings = true;
             return;
         }
 
@@ -274,11 +274,11 @@ public partial class FrmMain : Form, IMainWindowInterface
 
         // Must be cleared right before the SelectedIndex assignment below; see
         // cbxTelecomOperator_SelectedIndexChanged.
-        _changeOPeratorSettings = false;
+        _changeOperatorSettings = false;
         // Values that match no preset give index 0, which makes the user pick an operator before
         // moving on.
         cbxTelecomOperator.SelectedIndex = GetOperatorIndex(tbxApn.Text, tbxUser.Text, tbxPassword.Text);
-        _changeOPeratorSettings = true;
+        _changeOperatorSettings = true;
     }
 
     private void btnUpdateConnectionSettings_Click(object sender, EventArgs e)
