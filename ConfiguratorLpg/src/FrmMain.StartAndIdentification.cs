@@ -244,9 +244,7 @@ namespace ConfiguratorLpg
 
                 try
                 {
-                    var serPort = new SerialPort(comName) {BaudRate = 57600};
-
-                    CommonData.AccessInstance.SerialPort = serPort;
+                    CommonData.AccessInstance.SerialPort = new SerialPort(comName) {BaudRate = 57600};
                     CommonData.AccessInstance.SerialPort.Open();
 
                     _deviceRecognizeWorker.ReportProgress(0, @"Подключение к порту " + comName + " успешно.");
@@ -839,7 +837,7 @@ namespace ConfiguratorLpg
 
 
 
-                if (resOne && (resTwo != false) && resThree)
+                if (resOne && resTwo && resThree)
                 {
                     return true;
                 }

@@ -8,8 +8,8 @@ namespace ConfiguratorLpg.Extensions
         public static DateTime ConvertToTime(this TorrelorNexusDateTime torrelorNexusDateTime)
         {
             // Only the time part matters; out-of-range hours, minutes or seconds throw.
-            return new DateTime(2010, 1, 1, (int) torrelorNexusDateTime.Hours, (int) torrelorNexusDateTime.Minutes,
-                (int) torrelorNexusDateTime.Seconds);
+            return new DateTime(2010, 1, 1, torrelorNexusDateTime.Hours, torrelorNexusDateTime.Minutes,
+                torrelorNexusDateTime.Seconds);
         }
     }
 }
