@@ -18,7 +18,7 @@ namespace ConfiguratorXmlData
     /// place of Bin, and every other target gets the format as is. Nothing is returned:
     /// whereSetting is changed in place.
     /// </summary>
-    public static void GetValueDisplayFormat(this IntSetting whereSetting, IntSetting fromSetting)
+    public static void CopyValueDisplayFormat(this IntSetting whereSetting, IntSetting fromSetting)
     {
       if (whereSetting.Type == SettingValueType.Uint16ArrayType || whereSetting.Type == SettingValueType.Uint8ArrayType ||
            whereSetting.Type == SettingValueType.Uint96Type)
@@ -50,7 +50,7 @@ namespace ConfiguratorXmlData
       // place.
       if (setting.GetType().BaseType == typeof(IntSetting))
       {
-        s.GetValueDisplayFormat(setting as IntSetting);
+        s.CopyValueDisplayFormat(setting as IntSetting);
       }
 
       try
@@ -74,7 +74,7 @@ namespace ConfiguratorXmlData
                                             setting.Description, setting.AccessLevel) { GroupId = setting.GroupId, DeviceId = setting.DeviceId, UpdateInterval = setting.UpdateInterval, WriteManuallyOnly = setting.WriteManuallyOnly };
       if (setting.GetType().BaseType == typeof(IntSetting))
       {
-        s.GetValueDisplayFormat(setting as IntSetting);
+        s.CopyValueDisplayFormat(setting as IntSetting);
       }
 
       try
@@ -96,7 +96,7 @@ namespace ConfiguratorXmlData
                                             setting.Description, setting.AccessLevel) { GroupId = setting.GroupId, DeviceId = setting.DeviceId, UpdateInterval = setting.UpdateInterval, WriteManuallyOnly = setting.WriteManuallyOnly };
       if (setting.GetType().BaseType == typeof(IntSetting))
       {
-        s.GetValueDisplayFormat(setting as IntSetting);
+        s.CopyValueDisplayFormat(setting as IntSetting);
       }
 
       try
@@ -119,7 +119,7 @@ namespace ConfiguratorXmlData
                                             setting.Description, setting.AccessLevel) { GroupId = setting.GroupId, DeviceId = setting.DeviceId, UpdateInterval = setting.UpdateInterval, WriteManuallyOnly = setting.WriteManuallyOnly };
       if (setting.GetType().BaseType == typeof(IntSetting))
       {
-        s.GetValueDisplayFormat(setting as IntSetting);
+        s.CopyValueDisplayFormat(setting as IntSetting);
       }
 
       try
@@ -141,7 +141,7 @@ namespace ConfiguratorXmlData
                                             setting.Description, setting.AccessLevel) { GroupId = setting.GroupId, DeviceId = setting.DeviceId, UpdateInterval = setting.UpdateInterval, WriteManuallyOnly = setting.WriteManuallyOnly };
       if (setting.GetType().BaseType == typeof(IntSetting))
       {
-        s.GetValueDisplayFormat(setting as IntSetting);
+        s.CopyValueDisplayFormat(setting as IntSetting);
       }
 
       try
@@ -164,7 +164,7 @@ namespace ConfiguratorXmlData
                                           setting.Description, setting.AccessLevel) { GroupId = setting.GroupId, DeviceId = setting.DeviceId, UpdateInterval = setting.UpdateInterval, WriteManuallyOnly = setting.WriteManuallyOnly };
       if (setting.GetType().BaseType == typeof(IntSetting))
       {
-        s.GetValueDisplayFormat(setting as IntSetting);
+        s.CopyValueDisplayFormat(setting as IntSetting);
       }
 
       try
@@ -186,7 +186,7 @@ namespace ConfiguratorXmlData
                                             setting.Description, setting.AccessLevel) { GroupId = setting.GroupId, DeviceId = setting.DeviceId, UpdateInterval = setting.UpdateInterval, WriteManuallyOnly = setting.WriteManuallyOnly };
       if (setting.GetType().BaseType == typeof(IntSetting))
       {
-        s.GetValueDisplayFormat(setting as IntSetting);
+        s.CopyValueDisplayFormat(setting as IntSetting);
       }
 
       try
@@ -208,7 +208,7 @@ namespace ConfiguratorXmlData
                                             setting.Description, setting.AccessLevel) { GroupId = setting.GroupId, DeviceId = setting.DeviceId, UpdateInterval = setting.UpdateInterval, WriteManuallyOnly = setting.WriteManuallyOnly };
       if (setting.GetType().BaseType == typeof(IntSetting))
       {
-        s.GetValueDisplayFormat(setting as IntSetting);
+        s.CopyValueDisplayFormat(setting as IntSetting);
       }
 
       try
@@ -320,7 +320,7 @@ namespace ConfiguratorXmlData
     {
       EnumSetting s = new EnumSetting(setting.Id, setting.ModbusAddress, setting.Name,
                                             setting.Description, setting.AccessLevel) { GroupId = setting.GroupId, DeviceId = setting.DeviceId, UpdateInterval = setting.UpdateInterval, WriteManuallyOnly = setting.WriteManuallyOnly };
-      // Same rule as GetValueDisplayFormat: Bin becomes Dec, and other formats are copied.
+      // Same rule as CopyValueDisplayFormat: Bin becomes Dec, and other formats are copied.
       if (setting.GetType().BaseType == typeof(IntSetting))
       {
         if ((setting as IntSetting).ValueDisplayFormat == ValueDisplayFormat.Bin)
@@ -359,7 +359,7 @@ namespace ConfiguratorXmlData
                                             setting.Description, setting.AccessLevel) { GroupId = setting.GroupId, DeviceId = setting.DeviceId, UpdateInterval = setting.UpdateInterval, WriteManuallyOnly = setting.WriteManuallyOnly };
       if (setting.GetType().BaseType == typeof(IntSetting))
       {
-        s.GetValueDisplayFormat(setting as IntSetting);
+        s.CopyValueDisplayFormat(setting as IntSetting);
       }
 
       try
@@ -383,7 +383,7 @@ namespace ConfiguratorXmlData
                                             setting.Description, setting.AccessLevel) { GroupId = setting.GroupId, DeviceId = setting.DeviceId, UpdateInterval = setting.UpdateInterval, WriteManuallyOnly = setting.WriteManuallyOnly };
       if (setting.GetType().BaseType == typeof(IntSetting))
       {
-        s.GetValueDisplayFormat(setting as IntSetting);
+        s.CopyValueDisplayFormat(setting as IntSetting);
       }
 
       try
@@ -405,7 +405,7 @@ namespace ConfiguratorXmlData
                                             setting.Description, setting.AccessLevel) { GroupId = setting.GroupId, DeviceId = setting.DeviceId, UpdateInterval = setting.UpdateInterval, WriteManuallyOnly = setting.WriteManuallyOnly };
       if (setting.GetType().BaseType == typeof(IntSetting))
       {
-        s.GetValueDisplayFormat(setting as IntSetting);
+        s.CopyValueDisplayFormat(setting as IntSetting);
       }
 
       try
