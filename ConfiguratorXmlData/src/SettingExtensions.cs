@@ -31,17 +31,13 @@ namespace ConfiguratorXmlData
     // Если нечетное, то добавляем один байт и делим пополам
     public static ushort GetRegistersQuantity(this StringSetting setting)
     {
-      int bytesQuantity = setting.MaxLength;
-
-      return GetRegistersQuantiy(bytesQuantity);
+      return GetRegistersQuantiy(setting.MaxLength);
     }
 
     private static ushort GetRegistersQuantiy(int bytesQuantity)
     {
       // 5 bytes need 3 registers, 4 bytes need 2.
-      int regsQuantity = bytesQuantity % 2 == 0 ? bytesQuantity / 2 : (bytesQuantity + 1) / 2;
-
-      return (ushort)regsQuantity;
+      return (ushort)(bytesQuantity % 2 == 0 ? bytesQuantity / 2 : (bytesQuantity + 1) / 2);
     }
   }
 }

@@ -11,12 +11,10 @@ namespace ConfiguratorXmlData
     public class TorrelorNexusDateTime
     {
         public TorrelorNexusDateTime()
-            : base()
         {
         }
 
         public TorrelorNexusDateTime(byte byte1, byte byte2, byte byte3, byte byte4)
-            : base()
         {
             // Bytes are taken in the order 3, 4, 1, 2, swapping the two 16-bit registers before
             // the string is reversed so bit 0 comes first.
