@@ -38,11 +38,11 @@ namespace ModbusRtuDriver
         /// <summary>
         /// Метод, устанавливающий новое значение у старшего байта над ushort
         /// </summary>
-        public static ushort SetHiByte(this ushort val, byte loByte)
+        public static ushort SetHiByte(this ushort val, byte hiByte)
         {
             // Keeps the low byte and puts the second argument in the high byte: 0x1234 with 0xAB
             // gives 0xAB34.
-            return (ushort)((val & 0x00FF) + (loByte << 8));
+            return (ushort)((val & 0x00FF) + (hiByte << 8));
         }
 
         /// <summary>
