@@ -152,7 +152,7 @@ namespace ModbusRtuDriver
             }
 
             // Starts both halves at 0xFF and ignores InitialValue.
-            byte crch = (byte)0xff, crcl = (byte)0xff;
+            byte crch = 0xff, crcl = 0xff;
             byte index;
 
             for (int i = 0; i < message.Length; i++)

@@ -71,8 +71,7 @@ namespace ModbusRtuDriver
             commandAllBytes.Add(FunctionCode);  // код функции
 
             // тело команды для конкретного типа запроса
-            var commandBody = BuildBodyMessageBytes();  
-            commandAllBytes.AddRange(commandBody);
+            commandAllBytes.AddRange(BuildBodyMessageBytes());
 
             // контрольная сумма
             var crc = ModBusCRC.GetTableCrc(commandAllBytes.ToArray());
@@ -89,8 +88,7 @@ namespace ModbusRtuDriver
         /// </summary>
         public string GetMessageString(EncodingType encoding = EncodingType.Hex, string separator = " ")
         {
-            var bytes = GetMessageBytes();
-            return bytes.ConvertBytesIntoString(separator, encoding);
+            return GetMessageBytes().ConvertBytesIntoString(separator, encoding);
         }
 
         /// <summary>
