@@ -3,14 +3,13 @@ using System.Windows.Forms;
 namespace SettingsValuesExchange
 {
     /// <summary>
-    /// KeyPress filters. Setting e.Handled to true drops the typed character, so a local named
-    /// valid being true means the key is rejected.
+    /// KeyPress filters. Setting e.Handled to true drops the typed character.
     /// </summary>
     public static class TextBoxInputCheck
     {
         public static void CheckInput(TextBox textBox, KeyPressEventArgs e, InputValueType mode)
         {
-            bool valid = false;
+            bool rejected = false;
 
             // разрешение для клавиш: удалить, backspace, home, end, стрелка назад, стрелка вперёд, табуляция
             // разрешение ввода: цифры, -, ,
@@ -20,18 +19,18 @@ namespace SettingsValuesExchange
             {
                 case InputValueType.UnsignedInt:
                     // цифры ноль и больше, клавиша backspace
-                    if (!char.IsDigit(ch) && ch != 8) valid = true;
+                    if (!char.IsDigit(ch) && ch != 8) rejected = true;
                     break;
                 case InputValueType.Int:
                     if (textBox.Text.Length > 0)
                     {
-                        if (!char.IsDigit(ch) && ch != 8) valid = true;
+                        if (!char.IsDigit(ch) && ch != 8) rejected = true;
                     }
                     else
                     { // только при вводе первого символа
                         // A minus sign is accepted only as the first character, judged by text
                         // length, not caret position.
-                        if (!char.IsDigit(ch) && ch != '-' && ch != 8) valid = true;
+                        if (!char.IsDigit(ch) && ch != '-' && ch != 8) rejected = true;
                     }
                     break;
                 case InputValueType.Float:
@@ -44,20 +43,20 @@ namespace SettingsValuesExchange
                         if ((textBox.Text.IndexOf(",") >= 0 || textBox.Text.IndexOf(".") >= 0) &&
                             (ch == ',' || ch == '.'))
                         {
-                            valid = true;
+                            rejected = true;
                         }
                         else if (textBox.Text.IndexOf("-") == 0 && textBox.Text.Length == 1 &&
                             (ch == ',' || ch == '.'))
                         {
-                            valid = true;
+                            rejected = true;
                         }
                         else
                         {
-                            valid = !char.IsDigit(ch) && ch != '-' && ch != '.' && ch != ',' && ch != 8;
+                            rejected = !char.IsDigit(ch) && ch != '-' && ch != '.' && ch != ',' && ch != 8;
                         }
                     }
                     else
-                        valid = !char.IsDigit(ch) && ch != '-' && ch != 8;
+                        rejected = !char.IsDigit(ch) && ch != '-' && ch != 8;
                     break;
                 case InputValueType.HexValue:
                     // Latin letters of either case, and the Cyrillic letters on the same keys of
@@ -75,26 +74,26 @@ namespace SettingsValuesExchange
                     if (ch == 'F' || ch == 'f' || ch == 'А' || ch == 'а')
                         ch = e.KeyChar = 'F';
 
-                    if (!char.IsDigit(ch) && ch != 8 && !(ch == 'A') && !(ch == 'B') && !(ch == 'C') && !(ch == 'D') && !(ch == 'E') && !(ch == 'F')) valid = true;
+                    if (!char.IsDigit(ch) && ch != 8 && !(ch == 'A') && !(ch == 'B') && !(ch == 'C') && !(ch == 'D') && !(ch == 'E') && !(ch == 'F')) rejected = true;
 
                     // An accepted key clears the selection first, so the key replaces it and the
                     // length check below sees the shortened text.
-                    if (textBox.SelectedText.Length > 0 && valid == false)
+                    if (textBox.SelectedText.Length > 0 && rejected == false)
                     {
                         textBox.SelectedText = "";
                     }
                     // Caps hex entry at 4 characters; backspace still passes.
                     if (textBox.Text.Length > 3 && ch != 8)
-                        valid = true;
+                        rejected = true;
                     break;
             }
 
-            e.Handled = valid;
+            e.Handled = rejected;
         }
 
         public static void CheckHexInput(TextBox textBox, KeyPressEventArgs e, int maxLength = 4)
         {
-            bool valid = false;
+            bool rejected = false;
 
             char ch = e.KeyChar;
 
@@ -113,38 +112,38 @@ namespace SettingsValuesExchange
                 ch = e.KeyChar = 'F';
 
             if (!char.IsDigit(ch) && ch != 8 && !(ch == 'A') && !(ch == 'B') && !(ch == 'C') && !(ch == 'D') && !(ch == 'E') && !(ch == 'F'))
-                valid = true;
+                rejected = true;
 
-            if (textBox.SelectedText.Length > 0 && valid == false)
+            if (textBox.SelectedText.Length > 0 && rejected == false)
             {
                 textBox.SelectedText = "";
             }
             // E.g. with maxLength 4, once 4 characters are present every key except backspace is
             // rejected.
             if (textBox.Text.Length > maxLength - 1 && ch != 8)
-                valid = true;
+                rejected = true;
 
-            e.Handled = valid;
+            e.Handled = rejected;
         }
 
         public static void CheckBinaryInput(TextBox textBox, KeyPressEventArgs e, int maxLength = 8)
         {
-            bool valid = false;
+            bool rejected = false;
 
             char ch = e.KeyChar;
 
             // Only 0, 1 and backspace pass this check.
             if (ch != '0' && ch != '1' && ch != 8)
-                valid = true;
+                rejected = true;
 
-            if (textBox.SelectedText.Length > 0 && valid == false)
+            if (textBox.SelectedText.Length > 0 && rejected == false)
             {
                 textBox.SelectedText = "";
             }
             if (textBox.Text.Length > maxLength - 1 && ch != 8)
-                valid = true;
+                rejected = true;
 
-            e.Handled = valid;
+            e.Handled = rejected;
         }
     }
 }
