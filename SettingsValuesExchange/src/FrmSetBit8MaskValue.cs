@@ -9,7 +9,7 @@ namespace SettingsValuesExchange
 {
   public class FrmSetBit8MaskValue : Form
   {
-    private IContainer components = (IContainer) null;
+    private IContainer components = null;
     private Button btnCancel;
     private Button btnApply;
     private Label labHelpMessage;
@@ -26,28 +26,28 @@ namespace SettingsValuesExchange
     {
       this.InitializeComponent();
       this.Text = "Присвоение значения настройки";
-      this.labHelpMessage.Text = string.Format("Задать значение для настройки \"{0}\": {1}", (object) setting.Name, (object) setting.Description);
+      this.labHelpMessage.Text = string.Format("Задать значение для настройки \"{0}\": {1}", setting.Name, setting.Description);
       for (int index = 0; index < 8; ++index)
       {
         DataGridViewRow row = new DataGridViewRow();
         row.CreateCells(this.dgvBit8MaskValues);
-        row.Cells[0].Value = (object) index;
-        row.Cells[1].Value = (object) string.Empty;
-        row.Cells[2].Value = (object) "0";
+        row.Cells[0].Value = index;
+        row.Cells[1].Value = string.Empty;
+        row.Cells[2].Value = "0";
         this.dgvBit8MaskValues.Rows.Add(row);
       }
       foreach (MaskBit maskBit in (setting as Bit8MaskSetting).ListOfBits)
       {
-        this.dgvBit8MaskValues.Rows[maskBit.Index].Cells[1].Value = (object) maskBit.Description;
+        this.dgvBit8MaskValues.Rows[maskBit.Index].Cells[1].Value = maskBit.Description;
         // Enabled bits get a bold description.
         if (maskBit.Enabled)
           this.dgvBit8MaskValues.Rows[maskBit.Index].Cells[1].Style.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold);
         if (setting.HasCurrentValue && maskBit.CurrentValue.HasValue)
-          this.dgvBit8MaskValues.Rows[maskBit.Index].Cells[2].Value = maskBit.CurrentValue.Value ? (object) "1" : (object) "0";
+          this.dgvBit8MaskValues.Rows[maskBit.Index].Cells[2].Value = maskBit.CurrentValue.Value ? "1" : "0";
         else
-          this.dgvBit8MaskValues.Rows[maskBit.Index].Cells[2].Value = (object) "0";
+          this.dgvBit8MaskValues.Rows[maskBit.Index].Cells[2].Value = "0";
       }
-      this.ActiveControl = (Control) this.dgvBit8MaskValues;
+      this.ActiveControl = this.dgvBit8MaskValues;
     }
 
     protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
@@ -79,7 +79,7 @@ namespace SettingsValuesExchange
         // 2 set give "00000101" = 5.
         for (int index = 7; index >= 0; --index)
           stringBuilder.Append(this.dgvBit8MaskValues.Rows[index].Cells[2].Value);
-        return (object) Convert.ToByte(stringBuilder.ToString(), 2);
+        return Convert.ToByte(stringBuilder.ToString(), 2);
       }
     }
 
@@ -140,7 +140,7 @@ namespace SettingsValuesExchange
       this.dgvBit8MaskValues.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
       this.dgvBit8MaskValues.BackgroundColor = Color.White;
       this.dgvBit8MaskValues.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-      this.dgvBit8MaskValues.Columns.AddRange((DataGridViewColumn) this.Column1, (DataGridViewColumn) this.Column2, (DataGridViewColumn) this.Column4);
+      this.dgvBit8MaskValues.Columns.AddRange(this.Column1, this.Column2, this.Column4);
       gridViewCellStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
       gridViewCellStyle.BackColor = SystemColors.Window;
       gridViewCellStyle.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte) 204);
@@ -170,18 +170,18 @@ namespace SettingsValuesExchange
       this.Column4.HeaderText = "Значение";
       this.Column4.Items.AddRange(new object[2]
       {
-        (object) "0",
-        (object) "1"
+        "0",
+        "1"
       });
       this.Column4.Name = "Column4";
       this.AutoScaleDimensions = new SizeF(6f, 13f);
       this.AutoScaleMode = AutoScaleMode.Font;
-      this.CancelButton = (IButtonControl) this.btnCancel;
+      this.CancelButton = this.btnCancel;
       this.ClientSize = new Size(449, 412);
-      this.Controls.Add((System.Windows.Forms.Control) this.dgvBit8MaskValues);
-      this.Controls.Add((System.Windows.Forms.Control) this.labHelpMessage);
-      this.Controls.Add((System.Windows.Forms.Control) this.btnApply);
-      this.Controls.Add((System.Windows.Forms.Control) this.btnCancel);
+      this.Controls.Add(this.dgvBit8MaskValues);
+      this.Controls.Add(this.labHelpMessage);
+      this.Controls.Add(this.btnApply);
+      this.Controls.Add(this.btnCancel);
       this.FormBorderStyle = FormBorderStyle.FixedSingle;
       this.MaximizeBox = false;
       this.MinimizeBox = false;

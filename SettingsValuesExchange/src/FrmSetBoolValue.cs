@@ -41,9 +41,9 @@ namespace SettingsValuesExchange
 
             _setRealValue = setRealValue;
             Text = _setRealValue ? "Установка реального значения" : "Присвоение значения настройки";
-            string rm = _setRealValue ? "реальное" : string.Empty;
+            string realWord = _setRealValue ? "реальное" : string.Empty;
 
-            labHelpMessage.Text = string.Format("Задать {0} значение для настройки \"{1}\": {2}", rm, setting.Name, setting.Description);
+            labHelpMessage.Text = string.Format("Задать {0} значение для настройки \"{1}\": {2}", realWord, setting.Name, setting.Description);
             TuneForm(setting);
         }
 

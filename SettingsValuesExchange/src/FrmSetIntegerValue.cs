@@ -31,7 +31,7 @@ private Button btnClearRealValue;
 
 /// <summary>
 /// Parses the text according to the display format. For signed types, hex and binary text are read
-/// as two's complement bits, so "FF" for Signed8 gives -1.
+/// as two's complement bits, so "FF" for Sint8Type gives -1.
 /// </summary>
 public object ValueForSet
 {
@@ -100,10 +100,10 @@ InitializeComponent();
 
 _setRealValue = setRealValue;
 Text = _setRealValue ? "Установка реального значения" : "Присвоение значения настройки";
-string rm = _setRealValue ? "реальное" : string.Empty;
+string realWord = _setRealValue ? "реальное" : string.Empty;
 
 _valueType = setting.Type;
-labHelpMessage.Text = string.Format("Задать {0} значение для настройки \"{1}\": {2}", rm, setting.Name, setting.Description);
+labHelpMessage.Text = string.Format("Задать {0} значение для настройки \"{1}\": {2}", realWord, setting.Name, setting.Description);
 TuneForm(setting);
 }
 
@@ -127,7 +127,7 @@ private void TuneForm(Setting setting)
 _valueDisplayFormat = _setRealValue ? ValueDisplayFormat.Dec : (setting as IntSetting).ValueDisplayFormat;
 _bytesAmount = (setting as IntSetting).BytesAmount;
 _signed = (setting as IntSetting).Signed;
-string strDecValue;
+string strValue;
 
 // Real values take this branch too, their format being Dec: the decimal key filter and an empty
 // prefix label.
@@ -159,11 +159,11 @@ else
 {
 if (setting.HasCurrentValue)
 {
-strDecValue = setting.StringCurrentValue;
+strValue = setting.StringCurrentValue;
 
 if (_valueDisplayFormat == ValueDisplayFormat.Hex || _valueDisplayFormat == ValueDisplayFormat.Bin)
-tbxValue.Text = strDecValue.Substring(2, strDecValue.Length - 2); // убираем "0x" для Hex и "0b" для Binary
-else tbxValue.Text = strDecValue;
+tbxValue.Text = strValue.Substring(2, strValue.Length - 2); // убираем "0x" для Hex и "0b" для Binary
+else tbxValue.Text = strValue;
 }
 else
 {
@@ -224,8 +224,8 @@ case SettingValueType.Uint32Type: Tag = (uint)ValueForSet; break;
 case SettingValueType.Uint64Type: Tag = (ulong)ValueForSet; break;
 // Unlike the other cases, Tag holds the result of GetLastByte or GetLastRegister rather than the
 // sbyte or short itself. Callers must expect that type.
-case SettingValueType.Sint8Type: sbyte s8 = (sbyte)ValueForSet; Tag = s8.GetLastByte(); break;
-case SettingValueType.Sint16Type: short s16 = (short)ValueForSet; Tag = s16.GetLastRegister(); break;
+case SettingValueType.Sint8Type: Tag = ((sbyte)ValueForSet).GetLastByte(); break;
+case SettingValueType.Sint16Type: Tag = ((short)ValueForSet).GetLastRegister(); break;
 case SettingValueType.Sint32Type: Tag = (int)ValueForSet; break;
 case SettingValueType.Sint64Type: Tag = (long)ValueForSet; break;
 default: break;

@@ -121,10 +121,10 @@ return true;
 private void btnInsertDate_Click(object sender, EventArgs e)
 {
 // The text changes only if the date dialog returns OK.
-var tmp = new FrmDateTime();
-if (tmp.ShowDialog() == DialogResult.OK)
+var frmDateTime = new FrmDateTime();
+if (frmDateTime.ShowDialog() == DialogResult.OK)
 {
-tbxValue.Text = tmp.DateString;
+tbxValue.Text = frmDateTime.DateString;
 }
 }
 

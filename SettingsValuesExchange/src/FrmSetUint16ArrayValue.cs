@@ -7,7 +7,7 @@ namespace SettingsValuesExchange
 {
   public class FrmSetUint16ArrayValue : Form
   {
-    private IContainer components = (IContainer) null;
+    private IContainer components = null;
     private ValueDisplayFormat _valueDisplayFormat;
     private int _arrayLength;
     private Button btnCancel;
@@ -26,8 +26,8 @@ namespace SettingsValuesExchange
     {
       this.InitializeComponent();
       this.Text = "Присвоение значения настройки";
-      this.labHelpMessage.Text = string.Format("Задать значение для настройки \"{0}\": {1}", (object) setting.Name, (object) setting.Description);
-      this._valueDisplayFormat = ((IntSetting) (setting as Uint16ArraySetting)).ValueDisplayFormat;
+      this.labHelpMessage.Text = string.Format("Задать значение для настройки \"{0}\": {1}", setting.Name, setting.Description);
+      this._valueDisplayFormat = (setting as Uint16ArraySetting).ValueDisplayFormat;
       this._arrayLength = (setting as Uint16ArraySetting).Length;
       if (this._valueDisplayFormat == ValueDisplayFormat.Hex)
       {
@@ -37,7 +37,7 @@ namespace SettingsValuesExchange
         this.colIndex.Width = 150;
         // Key filtering is attached only in hex mode. Decimal input is checked only on Apply, by
         // CheckValues.
-        this.dgvValues.EditingControlShowing += (DataGridViewEditingControlShowingEventHandler) ((sender, args) =>
+        this.dgvValues.EditingControlShowing += ((sender, args) =>
         {
           DataGridViewTextBoxEditingControl control = (DataGridViewTextBoxEditingControl) args.Control;
           // The editing control is reused from cell to cell: the handler is taken off before it
@@ -53,14 +53,14 @@ namespace SettingsValuesExchange
             // "001F". "0x" sits in its own read-only column so the value cell parses with
             // HexNumber, which takes no prefix.
             string hexString = (setting as Uint16ArraySetting).GetCurrentValue(index).ToString("X");
-            this.dgvValues.Rows.Add((object) index, (object)"0x", (object) hexString.PadLeft(4, '0'));
+            this.dgvValues.Rows.Add(index, "0x", hexString.PadLeft(4, '0'));
           }
         }
         else
         {
           // Empty cells fail parsing, so Apply is refused until every row is filled.
           for (int index = 0; index < (setting as Uint16ArraySetting).Length; ++index)
-            this.dgvValues.Rows.Add((object) index, (object) "", (object) "");
+            this.dgvValues.Rows.Add(index, "", "");
         }
       }
       else
@@ -72,17 +72,16 @@ namespace SettingsValuesExchange
         {
           for (int index = 0; index < (setting as Uint16ArraySetting).Length; ++index)
           {
-            string str = (setting as Uint16ArraySetting).GetCurrentValue(index).ToString();
-            this.dgvValues.Rows.Add((object) index, (object) "", (object) str);
+            this.dgvValues.Rows.Add(index, "", (setting as Uint16ArraySetting).GetCurrentValue(index).ToString());
           }
         }
         else
         {
           for (int index = 0; index < (setting as Uint16ArraySetting).Length; ++index)
-            this.dgvValues.Rows.Add((object) index, (object) "", (object) "");
+            this.dgvValues.Rows.Add(index, "", "");
         }
       }
-      this.ActiveControl = (Control) this.dgvValues;
+      this.ActiveControl = this.dgvValues;
     }
 
     private void dataGridViewTextBox_KeyPress(object sender, KeyPressEventArgs e)
@@ -107,7 +106,7 @@ namespace SettingsValuesExchange
     {
       if (!this.CheckValues())
       {
-        int num = (int) MessageBox.Show("Есть недопустимые значения");
+        MessageBox.Show("Есть недопустимые значения");
       }
       else
       {
@@ -128,15 +127,15 @@ namespace SettingsValuesExchange
       {
         if (this._valueDisplayFormat == ValueDisplayFormat.Hex)
         {
-          ushort[] numArray = new ushort[this._arrayLength];
+          ushort[] hexValues = new ushort[this._arrayLength];
           for (int index = 0; index < this._arrayLength; ++index)
-            numArray[index] = ushort.Parse(this.dgvValues.Rows[index].Cells["colValue"].Value.ToString(), System.Globalization.NumberStyles.HexNumber);
-          return (object) numArray;
+            hexValues[index] = ushort.Parse(this.dgvValues.Rows[index].Cells["colValue"].Value.ToString(), System.Globalization.NumberStyles.HexNumber);
+          return hexValues;
         }
-        ushort[] numArray1 = new ushort[this._arrayLength];
+        ushort[] decValues = new ushort[this._arrayLength];
         for (int index = 0; index < this._arrayLength; ++index)
-          numArray1[index] = ushort.Parse(this.dgvValues.Rows[index].Cells["colValue"].Value.ToString());
-        return (object) numArray1;
+          decValues[index] = ushort.Parse(this.dgvValues.Rows[index].Cells["colValue"].Value.ToString());
+        return decValues;
       }
     }
 
@@ -151,7 +150,7 @@ namespace SettingsValuesExchange
       {
         for (int index = 0; index < this.dgvValues.Rows.Count; ++index)
         {
-          if (!ushort.TryParse(this.dgvValues.Rows[index].Cells["colValue"].Value.ToString(), System.Globalization.NumberStyles.HexNumber, (IFormatProvider) System.Globalization.CultureInfo.CurrentCulture, out result))
+          if (!ushort.TryParse(this.dgvValues.Rows[index].Cells["colValue"].Value.ToString(), System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.CurrentCulture, out result))
             return false;
         }
       }
@@ -222,7 +221,7 @@ namespace SettingsValuesExchange
       this.dgvValues.AllowUserToResizeRows = false;
       this.dgvValues.BackgroundColor = System.Drawing.Color.White;
       this.dgvValues.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-      this.dgvValues.Columns.AddRange((DataGridViewColumn) this.colIndex, (DataGridViewColumn) this.colHex, (DataGridViewColumn) this.colValue);
+      this.dgvValues.Columns.AddRange(this.colIndex, this.colHex, this.colValue);
       this.dgvValues.EditMode = DataGridViewEditMode.EditOnEnter;
       this.dgvValues.Location = new System.Drawing.Point(12, 63);
       this.dgvValues.Name = "dgvValues";
@@ -248,12 +247,12 @@ namespace SettingsValuesExchange
       this.colValue.Width = 150;
       this.AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
       this.AutoScaleMode = AutoScaleMode.Font;
-      this.CancelButton = (IButtonControl) this.btnCancel;
+      this.CancelButton = this.btnCancel;
       this.ClientSize = new System.Drawing.Size(449, 412);
-      this.Controls.Add((System.Windows.Forms.Control) this.dgvValues);
-      this.Controls.Add((System.Windows.Forms.Control) this.labHelpMessage);
-      this.Controls.Add((System.Windows.Forms.Control) this.btnApply);
-      this.Controls.Add((System.Windows.Forms.Control) this.btnCancel);
+      this.Controls.Add(this.dgvValues);
+      this.Controls.Add(this.labHelpMessage);
+      this.Controls.Add(this.btnApply);
+      this.Controls.Add(this.btnCancel);
       this.FormBorderStyle = FormBorderStyle.FixedSingle;
       this.MaximizeBox = false;
       this.MinimizeBox = false;
