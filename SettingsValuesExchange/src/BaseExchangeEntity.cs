@@ -160,7 +160,7 @@ namespace SettingsValuesExchange
         protected virtual void ReportProgressProcedure(object sender, ProgressChangedEventArgs args)
         {
             //вывод в лог события
-            if (args.ProgressPercentage == 0)
+            if (args.ProgressPercentage == (int)WorkerReportID.LogEventLogMessage)
             {
                 // ProgressPercentage is used as a message kind, not a percentage: 0 is the event
                 // log, 1 the port log, 2 the setting display. These calls run through
@@ -171,7 +171,7 @@ namespace SettingsValuesExchange
                     _mainWindow.AddMessageIntoLog(eventLogArgs.Message, eventLogArgs.MessageType, eventLogArgs.WriteIntoSystemLog);
             }
             //вывод в лог com операции
-            else if (args.ProgressPercentage == 1)
+            else if (args.ProgressPercentage == (int)WorkerReportID.LogComExchange)
             {
                 ComLogArguments comLogArgs = args.UserState as ComLogArguments;
 
@@ -179,12 +179,12 @@ namespace SettingsValuesExchange
                     _mainWindow.AddMessageIntoComLog(comLogArgs.OperationType, comLogArgs.HexBytes, comLogArgs.AsciiBytes, comLogArgs.Info, comLogArgs.IsError);
             }
             //обновление представления результата опроса по установке/получению настройки
-            else if (args.ProgressPercentage == 2)
+            else if (args.ProgressPercentage == (int)WorkerReportID.SetDisplaySettingValue)
             {
-                SettingDisplayValueArguments obj = args.UserState as SettingDisplayValueArguments;
+                SettingDisplayValueArguments settingArgs = args.UserState as SettingDisplayValueArguments;
 
-                if (obj.Setting != null)
-                    _mainWindow.DisplaySettingCurrentValue(obj.Setting, obj.IsSuccessfulUpdate);
+                if (settingArgs.Setting != null)
+                    _mainWindow.DisplaySettingCurrentValue(settingArgs.Setting, settingArgs.IsSuccessfulUpdate);
             }
         }
         /// <summary>

@@ -64,36 +64,36 @@ namespace SettingsValuesExchange
                 lock (_locker)
                 {
                     // Reads one input register at _addressOfRegister.
-                    var readCoilstCommand = new ReadInputRegistersCommand(_slaveId, _addressOfRegister, 1);
-                    byte[] readbytes = readCoilstCommand.GetMessageBytes();
+                    var readCommand = new ReadInputRegistersCommand(_slaveId, _addressOfRegister, 1);
+                    byte[] readbytes = readCommand.GetMessageBytes();
                     _com.Write(readbytes, 0, readbytes.Length);
 
 
                     _worker.ReportProgress((int)WorkerReportID.LogComExchange,
-                        new ComLogArguments(LogEntryType.WriteIntoCom, readCoilstCommand.GetMessageString(EncodingType.Ascii),
-                                            readCoilstCommand.GetMessageString(),
+                        new ComLogArguments(LogEntryType.WriteIntoCom, readCommand.GetMessageString(EncodingType.Ascii),
+                                            readCommand.GetMessageString(),
                                             "Запрос на чтение адреса устройства \"" + _deviceName+"\"", false));
 
                     // Polls up to ReadAttempts times, sleeping ReadTimeout ms each time, so the
                     // longest wait is about ReadAttempts × ReadTimeout ms.
                     for (int i = 0; i < ReadAttempts; i++)
                     {
-                        Thread.Sleep((int)(ReadTimeout));
+                        Thread.Sleep(ReadTimeout);
 
                         // A reply is read only when the buffered byte count equals the expected
                         // answer length exactly. A reply of any other length is never read and
                         // ends as a timeout.
-                        if (_com.BytesToRead == readCoilstCommand.BytesAmountInAnswer)
+                        if (_com.BytesToRead == readCommand.BytesAmountInAnswer)
                         {
                             byte[] readingBytes = new byte[_com.BytesToRead];
                             _com.Read(readingBytes, 0, readingBytes.Length);
 
-                            if (readCoilstCommand.ValidateAnswer(readingBytes))
+                            if (readCommand.ValidateAnswer(readingBytes))
                             {
                                 // Only the low byte is kept because a Modbus slave address fits in
                                 // one byte. For example, a register value of 0x0011 gives address
                                 // 17 and the high byte is dropped.
-                                var devAddress = (ushort)readCoilstCommand.GetValue(readingBytes, 0);
+                                var devAddress = (ushort)readCommand.GetValue(readingBytes, 0);
                                 byte loByte = devAddress.GetLoByte();
 
                                 _worker.ReportProgress((int)WorkerReportID.LogComExchange,
@@ -208,7 +208,7 @@ namespace SettingsValuesExchange
                     // Writes one register at _addressOfRegister. The device's answer is checked
                     // with ValidateAnswer below.
                     var setAditionalDeviceAddressCommand = new WriteSingleRegisterCommand(_slaveId, _addressOfRegister);
-                    setAditionalDeviceAddressCommand.AddValue((object)val);
+                    setAditionalDeviceAddressCommand.AddValue(val);
 
                     var readbytes = setAditionalDeviceAddressCommand.GetMessageBytes();
                     _com.Write(readbytes, 0, readbytes.Length);
@@ -221,7 +221,7 @@ namespace SettingsValuesExchange
 
                     for (int i = 0; i < ReadAttempts; i++)
                     {
-                        Thread.Sleep((int)(ReadTimeout));
+                        Thread.Sleep(ReadTimeout);
 
                         // Only a reply of exactly the expected length is read. Shorter or longer
                         // data waits until the attempts run out.

@@ -80,7 +80,7 @@ namespace SettingsValuesExchange
                     // Waits at most about ReadAttempts × ReadTimeout ms for a reply.
                     for (int i = 0; i < ReadAttempts; i++)
                     {
-                        Thread.Sleep((int)(ReadTimeout));
+                        Thread.Sleep(ReadTimeout);
 
                         // A reply is read only when exactly the expected number of bytes is
                         // buffered. Any other count ends as a timeout.
@@ -205,7 +205,7 @@ namespace SettingsValuesExchange
                     // Writes a single coil at the protection flag address.
                     var setProtectionFlagCommand = new WriteSingleCoilCommand(_slaveId, _protectionFlagAddress);
                     // Only ON is ever written; no method here turns the flag off.
-                    setProtectionFlagCommand.AddValue((object)true);
+                    setProtectionFlagCommand.AddValue(true);
 
                     var readbytes = setProtectionFlagCommand.GetMessageBytes();
                     _com.Write(readbytes, 0, readbytes.Length);
@@ -218,7 +218,7 @@ namespace SettingsValuesExchange
 
                     for (int i = 0; i < ReadAttempts; i++)
                     {
-                        Thread.Sleep((int)(ReadTimeout));
+                        Thread.Sleep(ReadTimeout);
 
                         // Only a reply of exactly the expected length is read.
                         if (_com.BytesToRead == setProtectionFlagCommand.BytesAmountInAnswer)

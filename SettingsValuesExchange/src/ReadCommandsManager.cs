@@ -725,9 +725,9 @@ namespace SettingsValuesExchange
         {
             try
             {
-                var setting2 = setting as Uint16ArraySetting;
+                var setting16 = setting as Uint16ArraySetting;
 
-                for (int i = 0; i < setting2.Length; i++)
+                for (int i = 0; i < setting16.Length; i++)
                 {
                     ushort answ1 = (ushort)command.GetValue(answer, i);
                     ushort val1;
@@ -743,10 +743,10 @@ namespace SettingsValuesExchange
                         new byte[] { answ1.GetLoByte(), answ1.GetHiByte() }, 0);
                     }
 
-                    setting2.SetCurrentValue(i, val1);
+                    setting16.SetCurrentValue(i, val1);
                 }
 
-                setting2.LastTimeUpdate = DateTime.Now;
+                setting16.LastTimeUpdate = DateTime.Now;
                 return new AnswerParsingResult("Чтение успешно: " + setting.StringCurrentValue, true);
             }
             catch (Exception e)

@@ -225,7 +225,7 @@ namespace SettingsValuesExchange
                 // 247-address port takes at least about 49 s.
                 for (int i = 0; i < RecognizeReadAttempts; i++)
                 {
-                    Thread.Sleep((int)RecognizeReadTimeout);
+                    Thread.Sleep(RecognizeReadTimeout);
 
                     // A reply is read only when exactly the expected number of bytes is buffered.
                     if (port.BytesToRead == readCommand.BytesAmountInAnswer)

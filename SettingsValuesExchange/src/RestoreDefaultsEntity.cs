@@ -545,8 +545,8 @@ namespace SettingsValuesExchange
           }
 
           //Отправим массив байт
-          byte[] command1 = commandToWrite.GetMessageBytes();
-          _com.Write(command1, 0, command1.Length);
+          byte[] messageBytes = commandToWrite.GetMessageBytes();
+          _com.Write(messageBytes, 0, messageBytes.Length);
           _worker.ReportProgress(1, new ComLogArguments(LogEntryType.WriteIntoCom, commandToWrite.GetMessageString(), commandToWrite.GetMessageString(EncodingType.Ascii, " "),
             $"Запись в настройку {arraySetting.Name} значений по умолчанию для {startIndex}...{stopIndex}"));
 
